@@ -816,6 +816,18 @@ namespace AZrctrl
             }
         }
 
+        /// <summary>
+        /// Shows the capture just fetched. Enabled true clears the outdated mark.
+        /// </summary>
+        private unsafe void pictureSC_Update()
+        {
+            if (pictureSC.Image != null) {
+                pictureSC.Image.Dispose();
+            }
+            pictureSC.Image = Module1.aby(Module1.azconn);
+            pictureSC.Enabled = true;
+        }
+
         // RC Communications
         private unsafe void rcommand_Send(byte button)
         {
@@ -1099,7 +1111,7 @@ namespace AZrctrl
                     channelGrid.EndEdit();
 
                     // This is the same size test that populateChannelGrid uses to enable the grid.
-                    if (Module1.channelList->size == 0) {
+                    if (Module1.channelList->size != 0) {
                         sfd = new SaveFileDialog();
                         sfd.Title = "Export AZBox Channel File";
                         sfd.FileName = "AZrctrl.chl";
@@ -1135,7 +1147,7 @@ namespace AZrctrl
             channelGrid.Columns[14].Visible = (Module1.settings->clCountry != 0) ? true : false;
 
             // Channels
-            if (Module1.channelList->size == 0) {
+            if (Module1.channelList->size != 0) {
                 // Each combo list starts with an empty entry, so a cell without a name still has a
                 // matching item.
                 cgCountry.Items.Add("");
@@ -1189,6 +1201,48 @@ namespace AZrctrl
                 channelFav.Enabled = false;
             }
             populateChannelFavorites();
+        }
+
+        /// <summary>
+        /// Each folder is a root node named by its index, holding its channels named by their
+        /// index in the folder.
+        /// </summary>
+        private unsafe void populateChannelFavorites()
+        {
+            TreeNode folder;
+            TreeNode channel;
+            chRow_st* row;
+            int Count = Module1.aea(Module1.channelList);
+
+            channelFav.BeginUpdate();
+            channelFav.Nodes.Clear();
+            for (int i = 0; i < Count; i++) {
+                folder = new TreeNode(new String(Module1.aeb(Module1.channelList, i)), 0, 0);
+                folder.Name = "" + i;
+                for (int j = 0; j < Module1.aed(Module1.channelList, i); j++) {
+                    row = Module1.aec(Module1.channelList, i, j);
+                    // Image 1 is tv and 2 is radio.
+                    channel = new TreeNode(new String(row->name), (row->type == 2) ? 2 : 1, (row->type == 2) ? 2 : 1);
+                    channel.Name = "" + j;
+                    folder.Nodes.Add(channel);
+                }
+                channelFav.Nodes.Add(folder);
+            }
+            channelFav.ExpandAll();
+            channelFav.EndUpdate();
+            clFavLabel.Text = "Favorites (" + Count + ")";
+        }
+
+        /// <summary>
+        /// Writes an edited cell back into the list, so Export and Put carry it. Columns 0 to 3
+        /// identify the channel.
+        /// </summary>
+        private unsafe void channelGrid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            DataGridViewRow row = channelGrid.Rows[e.RowIndex];
+            object value = row.Cells[e.ColumnIndex].Value;
+
+            Module1.adm(Module1.channelList, (byte)Int32.Parse(row.Cells[0].Value.ToString()), (ushort)Int32.Parse(row.Cells[1].Value.ToString()), (ushort)Int32.Parse(row.Cells[2].Value.ToString()), (ushort)Int32.Parse(row.Cells[3].Value.ToString()), e.ColumnIndex, Module1.String2WCHAR((value == null) ? "" : value.ToString()));
         }
 
         /// <summary>
@@ -1620,6 +1674,75 @@ namespace AZrctrl
                 this.Invoke(new threadMsgBox_ErrorCallback(threadMsgBox_Error), parms);
             }
 
+            parms = new object[] { "" };
+            this.Invoke(new statusTask_TextCallback(statusTask_Text), parms);
+            threadRunning = false;
+        }
+
+        // STB reboot thread
+        private unsafe void thread_RebootSTB()
+        {
+            object[] parms = null;
+
+            threadRunning = true;
+            parms = new object[] { "Rebooting STB..." };
+            this.Invoke(new statusTask_TextCallback(statusTask_Text), parms);
+            if (!Module1.abz(Module1.azconn)) {
+                parms = new object[] { Module1.abv(Module1.azconn), "Reboot STB" };
+                this.Invoke(new threadMsgBox_ErrorCallback(threadMsgBox_Error), parms);
+            }
+            parms = new object[] { "" };
+            this.Invoke(new statusTask_TextCallback(statusTask_Text), parms);
+            threadRunning = false;
+        }
+
+        // Screen capture thread, also called at the end of the other workers
+        private unsafe void thread_ScreenCapture()
+        {
+            object[] parms = null;
+
+            threadRunning = true;
+            parms = new object[] { "Capturing screen..." };
+            this.Invoke(new statusTask_TextCallback(statusTask_Text), parms);
+            parms = new object[] { true };
+            this.Invoke(new statusProgress_IndefinideValueCallback(statusProgress_IndefinideValue), parms);
+            // On failure the picture is left as it was.
+            if (Module1.abx(Module1.azconn)) {
+                parms = new object[] { };
+                this.Invoke(new pictureSC_UpdateCallback(pictureSC_Update), parms);
+            } else {
+                parms = new object[] { Module1.abv(Module1.azconn), "Screen Capture" };
+                this.Invoke(new threadMsgBox_ErrorCallback(threadMsgBox_Error), parms);
+            }
+            parms = new object[] { false };
+            this.Invoke(new statusProgress_IndefinideValueCallback(statusProgress_IndefinideValue), parms);
+            parms = new object[] { "" };
+            this.Invoke(new statusTask_TextCallback(statusTask_Text), parms);
+            threadRunning = false;
+        }
+
+        // Channel list thread: 0 gets the list from the box, 1 puts it and the box restarts
+        private unsafe void thread_ChannelListGetPut(object getPut)
+        {
+            object[] parms = null;
+            bool get = ((int)getPut == 0);
+
+            threadRunning = true;
+            parms = new object[] { get ? "Getting channel list from STB..." : "Putting channel list to STB..." };
+            this.Invoke(new statusTask_TextCallback(statusTask_Text), parms);
+            parms = new object[] { true };
+            this.Invoke(new statusProgress_IndefinideValueCallback(statusProgress_IndefinideValue), parms);
+            if (get ? Module1.abq(Module1.azconn) : Module1.abr(Module1.azconn)) {
+                if (get) {
+                    parms = new object[] { };
+                    this.Invoke(new loadChannelGridFromTempFileCallback(loadChannelGridFromTempFile), parms);
+                }
+            } else {
+                parms = new object[] { Module1.abv(Module1.azconn), get ? "Get Channel List" : "Put Channel List" };
+                this.Invoke(new threadMsgBox_ErrorCallback(threadMsgBox_Error), parms);
+            }
+            parms = new object[] { false };
+            this.Invoke(new statusProgress_IndefinideValueCallback(statusProgress_IndefinideValue), parms);
             parms = new object[] { "" };
             this.Invoke(new statusTask_TextCallback(statusTask_Text), parms);
             threadRunning = false;

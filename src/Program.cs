@@ -1,0 +1,22 @@
+using System;
+using System.Windows.Forms;
+
+namespace AZrctrl
+{
+    static class Program
+    {
+        /// <summary>
+        /// Loads the settings and the scripts, runs the main window, then saves the settings.
+        /// </summary>
+        [STAThread]
+        static unsafe void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Module1.aba(null);
+            Module1.aca(Module1.rcb, null);
+            Application.Run(new MainForm());
+            Module1.abb(null);
+        }
+    }
+}
