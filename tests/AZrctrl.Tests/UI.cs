@@ -26,6 +26,7 @@ namespace AZrctrl.Tests
         public STBStub.Box Box;
         public String Address;
         public readonly List<String> Messages = new List<String>();
+        private readonly HashSet<Form> answered = new HashSet<Form>();
         // Called with each dialog other than a message box; a message box is answered by its first button
         public Action<Form> OnDialog = f => f.Close();
 
@@ -65,15 +66,17 @@ namespace AZrctrl.Tests
         private void answerDialogs(object sender, EventArgs e)
         {
             foreach (Form f in new List<Form>(Application.OpenForms.Cast())) {
-                if (f == Form || !f.Visible) {
+                if (f == Form || !f.Visible || answered.Contains(f)) {
                     continue;
                 }
+                // Answered after this tick returns, so a message box the answer opens is seen too.
+                answered.Add(f);
                 FieldInfo text = f.GetType().GetField("msgbox_text", All);
                 if (text != null) {
                     Messages.Add((String)text.GetValue(f));
-                    ((Button[])f.GetType().GetField("buttons", All).GetValue(f))[0].PerformClick();
+                    f.BeginInvoke((Action)(() => ((Button[])f.GetType().GetField("buttons", All).GetValue(f))[0].PerformClick()));
                 } else {
-                    OnDialog(f);
+                    f.BeginInvoke(OnDialog, f);
                 }
             }
         }
