@@ -41,10 +41,7 @@ namespace AZrctrl.Tests
             s->clProvider = s->clCountry = 0;
             typeof(MainForm).GetField("channelMenuShown", All).SetValue(null, (byte)0);
             if (withBox) {
-                TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-                free.Start();
-                Address = "127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
-                free.Stop();
+                Address = FreeAddress();
                 Box = new STBStub.Box(Address, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample.chl"));
                 Box.Start();
                 Module1.abk(s, "Stand-in", Address);
@@ -53,6 +50,16 @@ namespace AZrctrl.Tests
             dialogTimer.Interval = 100;
             dialogTimer.Tick += answerDialogs;
             dialogTimer.Start();
+        }
+
+        // A loopback address that nothing listens on
+        public static String FreeAddress()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            String address = "127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return address;
         }
 
         public MainForm Open()
