@@ -297,16 +297,16 @@ namespace AZrctrl
         }
 
         /// <summary>
-        /// 1 plays the done sound, 2 the refused sound. Silent where there is no sound device.
+        /// 1 plays the done sound, 2 the refused sound. Silent where there is no sound device:
+        /// there Mono would keep a pool thread busy playing into nothing.
         /// </summary>
         public static void resPlaySound(int sound)
         {
+            if (Environment.OSVersion.Platform == PlatformID.Unix && !Directory.Exists("/dev/snd")) {
+                return;
+            }
             try {
-                if (sound == 1) {
-                    SystemSounds.Asterisk.Play();
-                } else {
-                    SystemSounds.Hand.Play();
-                }
+                ((sound == 1) ? SystemSounds.Asterisk : SystemSounds.Hand).Play();
             } catch (Exception) {
             }
         }

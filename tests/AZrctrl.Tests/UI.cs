@@ -120,7 +120,7 @@ namespace AZrctrl.Tests
                     return;
                 }
             } while (DateTime.Now < end);
-            throw new TimeoutException("Condition not met in " + ms + " ms");
+            throw new TimeoutException("Condition not met in " + ms + " ms; keys " + (Box == null ? "" : String.Join(",", Box.Keys)) + "; messages " + String.Join("|", Messages) + "; worker " + (Get<Thread>("thread") != null && Get<Thread>("thread").IsAlive) + " running " + Get<bool>("threadRunning"));
         }
 
         public void Dispose()
