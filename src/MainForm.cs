@@ -920,6 +920,8 @@ namespace AZrctrl
                 hit = channelGrid.HitTest(e.X, e.Y);
                 if (hit.Type == DataGridViewHitTestType.Cell) {
                     if (!channelGrid.Rows[hit.RowIndex].Selected) {
+                        // Mono keeps other rows selected despite MultiSelect off.
+                        channelGrid.ClearSelection();
                         channelGrid.Rows[hit.RowIndex].Selected = true;
                     }
                     channelMenu_Build(1);
@@ -1032,6 +1034,7 @@ namespace AZrctrl
                 // The comparison ignores case through the comparison mode. An empty search text
                 // matches the first row checked.
                 if (String2.IndexOf(String1, 0, StringComparison.InvariantCultureIgnoreCase) >= 0) {
+                    channelGrid.ClearSelection();
                     channelGrid.Rows[index].Selected = true;
                     channelGrid.FirstDisplayedScrollingRowIndex = index;
                     Found = true;

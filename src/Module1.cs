@@ -231,6 +231,8 @@ namespace AZrctrl
                 }
             }
             channelList = alloc<chList_st>();
+            channelList->capacity = 64;
+            channelList->rows = allocArray<chRow_st>(channelList->capacity);
             channelList->nets = allocArray<chTable_st>(chList_st.TABLE_MAX);
             channelList->genres = allocArray<chTable_st>(chList_st.TABLE_MAX);
             channelList->provs = allocArray<chTable_st>(chList_st.TABLE_MAX);
@@ -830,7 +832,7 @@ namespace AZrctrl
                                 return chlError(list, n, "a channel has 14 fields, not " + f.Length);
                             }
                             if (list->size == list->capacity) {
-                                list->capacity = list->capacity * 2 + 64;
+                                list->capacity *= 2;
                                 list->rows = (chRow_st*)Marshal.ReAllocHGlobal((IntPtr)list->rows, (IntPtr)(list->capacity * sizeof(chRow_st)));
                             }
                             row = list->rows + list->size;

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -106,6 +108,24 @@ namespace AZrctrl.Tests
                 ui.Call("ProcessCmdKey", Key(Keys.D8));
                 ui.WaitFor(() => screen.Image != before && screen.Enabled);
                 Assert.Empty(ui.Messages);
+            }
+        }
+
+        [Fact]
+        public void Save_as_writes_the_capture_in_the_chosen_format()
+        {
+            using (UI ui = new UI()) {
+                ui.Open();
+                ui.Get<CheckBox>("checkEnableSC").Checked = true;
+                ui.WaitFor(() => ui.Get<PictureBox>("pictureSC").Image.Width == 720);
+                String file = Path.Combine(Path.GetTempPath(), "capture.jpg");
+                File.Delete(file);
+                ui.OnDialog = UI.FileDialog(file, 1);
+                ui.Call("buttonSaveSC_Click", null, EventArgs.Empty);
+                using (Image saved = Image.FromFile(file)) {
+                    Assert.Equal(ImageFormat.Jpeg, saved.RawFormat);
+                    Assert.Equal(new Size(720, 576), saved.Size);
+                }
             }
         }
 

@@ -88,6 +88,25 @@ namespace AZrctrl.Tests
             }
         }
 
+        /// <summary>
+        /// Answers a file dialog with a path and the filter at typeIndex.
+        /// </summary>
+        public static Action<Form> FileDialog(String path, int typeIndex = 0)
+        {
+            return f => {
+                List<ComboBox> combos = new List<ComboBox>();
+                Button button = null;
+                foreach (Control c in f.Controls) {
+                    if (c.GetType() == typeof(ComboBox)) { combos.Add((ComboBox)c); }
+                    if (c is Button && (c.Text == "Save" || c.Text == "Open")) { button = (Button)c; }
+                }
+                // The file type list comes first, then the file name.
+                combos[0].SelectedIndex = typeIndex;
+                combos[1].Text = path;
+                button.PerformClick();
+            };
+        }
+
         public object Call(String name, params object[] args)
         {
             return typeof(MainForm).GetMethod(name, All).Invoke(Form, args);
