@@ -865,7 +865,10 @@ namespace AZrctrl
                             if (f.Length != 5) {
                                 return chlError(list, n, "a favorite has 5 fields, not " + f.Length);
                             }
-                            int folder = chlNumber(f[0], 0, list->favCount - 1);
+                            int folder = chlNumber(f[0], 0, chList_st.FAV_MAX - 1);
+                            if (folder >= list->favCount) {
+                                return chlError(list, n, "favorite folder " + folder + " is not listed in [folders]");
+                            }
                             byte netIndex = (byte)chlNumber(f[1], 0, 255);
                             ushort netId = (ushort)chlNumber(f[2], 0, 65535), tpId = (ushort)chlNumber(f[3], 0, 65535), srvId = (ushort)chlNumber(f[4], 0, 65535);
                             if (findChannel(list, netIndex, netId, tpId, srvId) == null) {

@@ -104,7 +104,7 @@ namespace AZrctrl.Tests
         [InlineData("[networks]\r\n1\tAstra\r\n[channels]\r\n2\t1\t1\t1\t1\tOne\t0\t0\t0\t0\t0\t0\t0\t0", "Line 4: network 2 is not listed in [networks]")]
         [InlineData("[networks]\r\n1\tAstra\r\n[channels]\r\n1\t1\t1\t1\t1\tOne\t2\t0\t0\t0\t0\t0\t0\t0", "Line 4: '2' is not a number from 0 to 1")]
         [InlineData("[folders]\r\nEvening\r\n[favorites]\r\n0\t1\t1\t1\t1", "Line 4: the favorite is not in [channels]")]
-        [InlineData("[favorites]\r\n0\t1\t1\t1\t1", "Line 2: '0' is not a number from 0 to -1")]
+        [InlineData("[favorites]\r\n0\t1\t1\t1\t1", "Line 2: favorite folder 0 is not listed in [folders]")]
         public void The_reader_refuses_malformed_records(String text, String reason)
         {
             String file = Path.GetTempFileName();
