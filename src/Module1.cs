@@ -424,10 +424,8 @@ namespace AZrctrl
             if (name.Length == 0 || address.Length == 0) {
                 return 1;
             }
-            for (int i = 0; i < s->stbCount; i++) {
-                if (new String(s->stbName + i * Settings_st.TEXT_LEN) == name) {
-                    return 2;
-                }
+            if (stbIndex(s, name) >= 0) {
+                return 2;
             }
             if (s->stbCount == Settings_st.STB_MAX) {
                 return 3;
@@ -441,11 +439,21 @@ namespace AZrctrl
         // Chooses the box of that name; an unknown name leaves the choice as it was.
         public static void abm(Settings_st* s, char* name)
         {
+            int i = stbIndex(s, new String(name));
+            if (i >= 0) {
+                s->stbSelected = i;
+            }
+        }
+
+        // The index of the box of that name, -1 when none.
+        private static int stbIndex(Settings_st* s, String name)
+        {
             for (int i = 0; i < s->stbCount; i++) {
-                if (new String(s->stbName + i * Settings_st.TEXT_LEN) == new String(name)) {
-                    s->stbSelected = i;
+                if (new String(s->stbName + i * Settings_st.TEXT_LEN) == name) {
+                    return i;
                 }
             }
+            return -1;
         }
 
         // Keeps the window placement; while maximised the normal bounds stay and lastSize is 1.
@@ -850,10 +858,11 @@ namespace AZrctrl
                             row->genreId = (ushort)chlNumber(f[11], 0, 65535);
                             row->provId = (ushort)chlNumber(f[12], 0, 65535);
                             row->cntryId = (ushort)chlNumber(f[13], 0, 65535);
-                            if (tableName(list->nets, list->netCount, row->netIndex)[0] == '\0') {
+                            String network = new String(tableName(list->nets, list->netCount, row->netIndex));
+                            if (network.Length == 0) {
                                 return chlError(list, n, "network " + row->netIndex + " is not listed in [networks]");
                             }
-                            setText(row->network, 64, new String(tableName(list->nets, list->netCount, row->netIndex)));
+                            setText(row->network, 64, network);
                             list->size++;
                             break;
                         case "folders":

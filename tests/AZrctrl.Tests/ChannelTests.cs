@@ -45,6 +45,12 @@ namespace AZrctrl.Tests
             return grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[5].Value.ToString()).ToArray();
         }
 
+        // Each folder as "name: channel, channel"
+        private static String[] Folders(TreeView fav)
+        {
+            return fav.Nodes.Cast<TreeNode>().Select(n => n.Text + ": " + String.Join(", ", n.Nodes.Cast<TreeNode>().Select(c => c.Text))).ToArray();
+        }
+
         [Fact]
         public void Get_fills_the_grid_and_the_favorites_from_the_box()
         {
@@ -186,13 +192,13 @@ namespace AZrctrl.Tests
                 grid.Rows[3].Selected = true;
                 ui.Call("channelMenu_AddFavClick", null, new ToolStripItemClickedEventArgs(new ToolStripMenuItem("Sports") { Name = "1" }));
                 Assert.Equal("Favorites (2)", ui.Get<ToolStripLabel>("clFavLabel").Text);
-                Assert.Equal(new[] { "Night: News One, Radio Mare", "Sports: Telegiornale" }, fav.Nodes.Cast<TreeNode>().Select(n => n.Text + ": " + String.Join(", ", n.Nodes.Cast<TreeNode>().Select(c => c.Text))).ToArray());
+                Assert.Equal(new[] { "Night: News One, Radio Mare", "Sports: Telegiornale" }, Folders(fav));
 
                 fav.SelectedNode = fav.Nodes[0].Nodes[0];
                 ui.Click("channelMenu_FavoritesClick", "Remove this channel");
                 fav.SelectedNode = fav.Nodes[1];
                 ui.Click("channelMenu_FavoritesClick", "Remove this folder");
-                Assert.Equal(new[] { "Night: Radio Mare" }, fav.Nodes.Cast<TreeNode>().Select(n => n.Text + ": " + String.Join(", ", n.Nodes.Cast<TreeNode>().Select(c => c.Text))).ToArray());
+                Assert.Equal(new[] { "Night: Radio Mare" }, Folders(fav));
                 Assert.EndsWith("[folders]\r\nNight\r\n[favorites]\r\n0\t2\t318\t5400\t9001\r\n", Export(ui));
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -72,7 +73,7 @@ namespace AZrctrl.Tests
 
         private void answerDialogs(object sender, EventArgs e)
         {
-            foreach (Form f in new List<Form>(Application.OpenForms.Cast())) {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) {
                 if (f == Form || !f.Visible || answered.Contains(f)) {
                     continue;
                 }
@@ -151,14 +152,6 @@ namespace AZrctrl.Tests
             if (Box != null) {
                 Box.Stop();
             }
-        }
-    }
-
-    internal static class FormsExtensions
-    {
-        public static IEnumerable<Form> Cast(this FormCollection forms)
-        {
-            foreach (Form f in forms) { yield return f; }
         }
     }
 }
