@@ -873,6 +873,8 @@ namespace AZrctrl
             cgCountry.DropDownWidth = 120;
             cgGenre.DropDownWidth = 120;
             cgProvider.DropDownWidth = 120;
+            // Mono lays out a tool strip text box without AutoSize 0 wide, so keep the designer's size.
+            clSearchBox.TextBox.MinimumSize = clSearchBox.Size;
 
             // Load imported channel list file from AZBox or empty
             populateChannelGrid();

@@ -142,7 +142,11 @@ namespace AZrctrl.Tests
             using (UI ui = new UI()) {
                 ui.Open();
                 DataGridView grid = Get(ui);
-                ui.Get<ToolStripTextBox>("clSearchBox").Text = "RADIO";
+                ToolStripTextBox box = ui.Get<ToolStripTextBox>("clSearchBox");
+                // Laid out with the designer's width, so what is typed can be seen
+                Assert.Equal(100, box.Bounds.Width);
+                Assert.Equal(100, box.TextBox.Width);
+                box.Text = "RADIO";
                 int[] found = Enumerable.Range(0, 3).Select(i => { ui.Call("clSearch_Click", null, EventArgs.Empty); return grid.SelectedRows[0].Index; }).ToArray();
                 Assert.Equal(new[] { 2, 5, 2 }, found);
 
