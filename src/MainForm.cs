@@ -32,8 +32,9 @@ namespace AZrctrl
         private static byte channelMenuShown = 0;
 
         /// <summary>
-        /// Every worker sets this true on entry and false on each exit path. While it is true, UI
-        /// actions play sound 2 instead of starting more work.
+        /// Set true on the UI thread just before a worker starts (and by the worker on entry), and
+        /// false on each exit path. While it is true, UI actions play sound 2 instead of starting
+        /// more work.
         /// </summary>
         private bool threadRunning;
         /// <summary>
@@ -373,6 +374,7 @@ namespace AZrctrl
             if (e.ClickedItem.Text == "Reboot STB") {
                 if (!threadRunning) {
                     thread = new Thread(thread_RebootSTB);
+                    threadRunning = true;
                     thread.Start();
                 } else {
                     Module1.resPlaySound(2);
@@ -742,6 +744,7 @@ namespace AZrctrl
                 // The set index is passed as the thread argument. The text itself is read by the
                 // worker.
                 thread = new Thread(thread_VKSend);
+                threadRunning = true;
                 thread.Start(vkType.SelectedIndex);
             } else {
                 Module1.resPlaySound(2);
@@ -789,6 +792,7 @@ namespace AZrctrl
             // A refresh asked for while a worker runs is dropped without a sound.
             if (!threadRunning) {
                 thread = new Thread(thread_ScreenCapture);
+                threadRunning = true;
                 thread.Start();
             }
         }
@@ -813,6 +817,7 @@ namespace AZrctrl
                 pictureSC.Refresh();
                 pictureSC.Enabled = false;
                 font.Dispose();
+                g.Dispose();
             }
         }
 
@@ -838,6 +843,7 @@ namespace AZrctrl
             if (button != 0xff) {
                 if (!threadRunning) {
                     thread = new Thread(thread_RemoteCommand);
+                    threadRunning = true;
                     // The worker receives the command value from Module1.ack, not the raw button
                     // number.
                     thread.Start(Module1.ack(Module1.rcb, button));
@@ -858,6 +864,7 @@ namespace AZrctrl
             if (scriptIndex != -1) {
                 if (!threadRunning) {
                     thread = new Thread(thread_ScriptRun);
+                    threadRunning = true;
                     thread.Start(scriptIndex);
                 } else { 
                     Module1.resPlaySound(2);
@@ -1062,6 +1069,7 @@ namespace AZrctrl
                 Module1.adn(Module1.channelList);
                 populateChannelGrid();
                 thread = new Thread(thread_ChannelListGetPut);
+                threadRunning = true;
                 thread.Start(0);
             } else {
                 Module1.resPlaySound(2);
@@ -1079,6 +1087,7 @@ namespace AZrctrl
                     // uploads.
                     if (Module1.adl(Module1.channelList, null)) {
                         thread = new Thread(thread_ChannelListGetPut);
+                        threadRunning = true;
                         thread.Start(1);
                     } else {
                         MessageBox.Show("Error creating temporary file to upload.", "Put Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
