@@ -50,7 +50,7 @@ namespace AZrctrl
         private String chFrom;
         /// <summary>
         /// These counters are static because channelGrid_AddRow is static and is handed to
-        /// Module1.adq as a function pointer.
+        /// Module1.channelListForEach as a function pointer.
         /// </summary>
         private static int chTVCount;
         private static int chRadioCount;
@@ -92,7 +92,7 @@ namespace AZrctrl
                 }
             }
             // Attached only after the restore, so the assignments above do not write back
-            // half-applied bounds through Module1.abp.
+            // half-applied bounds through Module1.settingsSetPlacement.
             Move += MainForm_MoveResize;
             Resize += MainForm_MoveResize;
 
@@ -131,9 +131,9 @@ namespace AZrctrl
                     if (keyData == Keys.Space && checkEnableSC.Checked) {
                         pictureSC_Refresh();
                     } else {
-                        // Module1.acn maps the key to a button number. rcommand_Send ignores 0xff,
-                        // so keys with no mapping are swallowed silently.
-                        rcommand_Send((byte)Module1.acn(Module1.rcb, (uint)keyData));
+                        // Module1.rcButtonByKey maps the key to a button number. rcommand_Send ignores
+                        // 0xff, so keys with no mapping are swallowed silently.
+                        rcommand_Send((byte)Module1.rcButtonByKey(Module1.rcb, (uint)keyData));
                     }
                     return true;
                 }
@@ -145,7 +145,7 @@ namespace AZrctrl
         {
             // Called on every move and resize, including the maximise itself. The flag passed is 1
             // when maximised and 0 otherwise.
-            Module1.abp(Module1.settings, Top, Left, Width, Height, (WindowState == FormWindowState.Maximized) ? 1 : 0);
+            Module1.settingsSetPlacement(Module1.settings, Top, Left, Width, Height, (WindowState == FormWindowState.Maximized) ? 1 : 0);
         }
 
         // Menus
@@ -188,12 +188,12 @@ namespace AZrctrl
             menuAZBox.DropDownItems.Add("-");
             // String1 is the name of the currently selected box and is used to check its entry. A
             // null here means no box is selected.
-            String1 = Module1.WCHAR2String(Module1.abj(Module1.settings, 0));
-            // Passing true restarts the Module1.abi enumeration. Each false call then yields the
-            // next name until it returns null.
-            Module1.abi(Module1.settings, true);
+            String1 = Module1.WCHAR2String(Module1.stbSelectedField(Module1.settings, 0));
+            // Passing true restarts the Module1.stbEnumName enumeration. Each false call then yields
+            // the next name until it returns null.
+            Module1.stbEnumName(Module1.settings, true);
             while (true) {
-                String2 = Module1.WCHAR2String(Module1.abi(Module1.settings, false));
+                String2 = Module1.WCHAR2String(Module1.stbEnumName(Module1.settings, false));
                 if (String2 == null)
                     break;
                 menuItem = new ToolStripMenuItem();
@@ -211,7 +211,7 @@ namespace AZrctrl
             menuAZBox.DropDownItems.Add("Exit");
 
             if (String1 != null) {
-                statusConnection.Text = String1 + " @ " + Module1.WCHAR2String(Module1.abj(Module1.settings, 1));
+                statusConnection.Text = String1 + " @ " + Module1.WCHAR2String(Module1.stbSelectedField(Module1.settings, 1));
                 statusProgress.Visible = true;
             } else {
                 statusConnection.Text = "";
@@ -222,7 +222,7 @@ namespace AZrctrl
             // Unchecking fires checkEnableSC_CheckedChanged, which puts back the default image, so
             // no capture from the previous box stays on screen.
             checkEnableSC.Checked = false;
-            Module1.abu(Module1.azconn);
+            Module1.boxSetAddress(Module1.azconn);
         }
 
         /// <summary>
@@ -246,10 +246,10 @@ namespace AZrctrl
             menuRemote.DropDownItems.Add(menuItemParent);
 
             MoreCount = 0;
-            Number = Module1.acq(Module1.rcb);
-            Module1.acp(Module1.rcb, true);
+            Number = Module1.rcButtonCount(Module1.rcb);
+            Module1.rcButtonEnumName(Module1.rcb, true);
             while (true) {
-                String2 = Module1.WCHAR2String(Module1.acp(Module1.rcb, false));
+                String2 = Module1.WCHAR2String(Module1.rcButtonEnumName(Module1.rcb, false));
                 if (String2 == null)
                     break;
 
@@ -263,9 +263,9 @@ namespace AZrctrl
                 }
 
                 RCB* tempRCB = Module1.rcb;
-                // The displayed shortcut key is looked up from the button number Module1.acm finds
-                // for the name.
-                String1 = Module1.WCHAR2String(Module1.aco(tempRCB, Module1.acm(tempRCB, Module1.String2WCHAR(String2))));
+                // The displayed shortcut key is looked up from the button number
+                // Module1.rcButtonByName finds for the name.
+                String1 = Module1.WCHAR2String(Module1.rcButtonKeyText(tempRCB, Module1.rcButtonByName(tempRCB, Module1.String2WCHAR(String2))));
 
                 menuItem = new ToolStripMenuItem();
                 menuItem.Text = String2;
@@ -288,9 +288,9 @@ namespace AZrctrl
             menuRemote.DropDownItems.Add("-");
 
             // Same restart-then-iterate pattern as the shortcut list, here over script names.
-            Module1.act(Module1.rcb, true);
+            Module1.scriptEnumName(Module1.rcb, true);
             while (true) {
-                String2 = Module1.WCHAR2String(Module1.act(Module1.rcb, false));
+                String2 = Module1.WCHAR2String(Module1.scriptEnumName(Module1.rcb, false));
                 if (String2 == null)
                     break;
                 menuRemote.DropDownItems.Add(String2);
@@ -353,7 +353,7 @@ namespace AZrctrl
                 } else if (e.ClickedItem.Text == "Exit") {
                     Application.Exit();
                 } else if (e.ClickedItem.Text.Length > 0) {
-                    Module1.abm(Module1.settings, Module1.String2WCHAR(e.ClickedItem.Text));
+                    Module1.stbSelect(Module1.settings, Module1.String2WCHAR(e.ClickedItem.Text));
                     menuAZBox_Rebuild();
                 }
             } else {
@@ -383,8 +383,8 @@ namespace AZrctrl
                 MessageBox.Show("Create or edit rcscripts.txt file to automate operations.\nFile Format Sample:\n[Fox Channel]\n8\n3\nOK\n[Turn Off]\nSLEEP\n", "RC Scripting", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
             } else if (e.ClickedItem.Text.Length > 0) {
-                // Module1.acr returns the script index for the name. script_Run ignores -1.
-                script_Run(Module1.acr(Module1.rcb, Module1.String2WCHAR(e.ClickedItem.Text)));
+                // Module1.scriptByName returns the script index for the name. script_Run ignores -1.
+                script_Run(Module1.scriptByName(Module1.rcb, Module1.String2WCHAR(e.ClickedItem.Text)));
             }
         }
 
@@ -393,7 +393,7 @@ namespace AZrctrl
             // "More" only opens the next level and is not a button.
             if (e.ClickedItem.Text != "More") {
                 menuRemote.DropDown.Close();
-                rcommand_Send((byte)Module1.acm(Module1.rcb, Module1.String2WCHAR(e.ClickedItem.Text)));
+                rcommand_Send((byte)Module1.rcButtonByName(Module1.rcb, Module1.String2WCHAR(e.ClickedItem.Text)));
             }
         }
 
@@ -723,11 +723,11 @@ namespace AZrctrl
         {
             // Try to validate keyChar, if not then filter invalid chars from textbox
             if (keyChar > 0) {
-                return Module1.acw(Module1.rcb, vkType.SelectedIndex, keyChar);
+                return Module1.vkSetHasChar(Module1.rcb, vkType.SelectedIndex, keyChar);
             }
             String String1 = "";
             for (int i = 0; i < vkText.Text.Length; i++) {
-                if (Module1.acw(Module1.rcb, vkType.SelectedIndex, (sbyte)vkText.Text[i])) {
+                if (Module1.vkSetHasChar(Module1.rcb, vkType.SelectedIndex, (sbyte)vkText.Text[i])) {
                     String1 += vkText.Text[i];
                 }
             }
@@ -761,9 +761,9 @@ namespace AZrctrl
             int DestX = e.X - (pictureRC.Width - pictureRC.Image.Width) / 2;
             DestY = e.Y - (pictureRC.Height - pictureRC.Image.Height) / 2;
 
-            // Module1.acl returns 255 where there is no button. The hand cursor shows only over
-            // real buttons.
-            if (DestX >= 0 && DestX < pictureRC.Image.Width && DestY >= 0 && DestY < pictureRC.Image.Height && Module1.acl(Module1.rcb, DestX, DestY) != 255) {
+            // Module1.rcButtonAt returns 255 where there is no button. The hand cursor shows only
+            // over real buttons.
+            if (DestX >= 0 && DestX < pictureRC.Image.Width && DestY >= 0 && DestY < pictureRC.Image.Height && Module1.rcButtonAt(Module1.rcb, DestX, DestY) != 255) {
                 if (pictureRC.Cursor == Cursors.Default) {
                     pictureRC.Cursor = Cursors.Hand;
                 }
@@ -782,7 +782,7 @@ namespace AZrctrl
 
             if (DestX >= 0 && DestX < pictureRC.Image.Width && DestY >= 0 && DestY < pictureRC.Image.Height) {
                 // Clicks on empty areas give 255, which rcommand_Send ignores.
-                rcommand_Send((byte)Module1.acl(Module1.rcb, DestX, DestY));
+                rcommand_Send((byte)Module1.rcButtonAt(Module1.rcb, DestX, DestY));
             }
         }
 
@@ -829,7 +829,7 @@ namespace AZrctrl
             if (pictureSC.Image != null) {
                 pictureSC.Image.Dispose();
             }
-            pictureSC.Image = Module1.aby(Module1.azconn);
+            pictureSC.Image = Module1.boxScreenImage(Module1.azconn);
             pictureSC.Enabled = true;
         }
 
@@ -844,9 +844,9 @@ namespace AZrctrl
                 if (!threadRunning) {
                     thread = new Thread(thread_RemoteCommand);
                     threadRunning = true;
-                    // The worker receives the command value from Module1.ack, not the raw button
-                    // number.
-                    thread.Start(Module1.ack(Module1.rcb, button));
+                    // The worker receives the command value from Module1.rcButtonCode, not the raw
+                    // button number.
+                    thread.Start(Module1.rcButtonCode(Module1.rcb, button));
                 } else {
                     Module1.resPlaySound(2);
                 }
@@ -890,12 +890,12 @@ namespace AZrctrl
         // channelGrid
         public unsafe void loadChannelGridFromTempFile()
         {
-            // A null file name makes Module1.adg read the list just downloaded from the box.
-            if (Module1.adg(Module1.channelList, null)) {
+            // A null file name makes Module1.chlRead read the list just downloaded from the box.
+            if (Module1.chlRead(Module1.channelList, null)) {
                 chFrom = "From STB: ";
                 populateChannelGrid();
             } else {
-                MessageBox.Show("Import channel list data error:\r\n" + Module1.adk(Module1.channelList), "Import Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Import channel list data error:\r\n" + Module1.chlErrorText(Module1.channelList), "Import Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -975,7 +975,7 @@ namespace AZrctrl
         private unsafe void channelFav_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
             // "new" marks a node just made by Add New Folder. Its Name becomes the folder index
-            // returned by Module1.aeo, and later handlers parse it back with Int32.Parse.
+            // returned by Module1.favAddFolder, and later handlers parse it back with Int32.Parse.
             if (e.Node.Name == "new") {
                 char* name;
                 int newIndex;
@@ -985,7 +985,7 @@ namespace AZrctrl
                 } else {
                     name = Module1.String2WCHAR(e.Node.Text);
                 }
-                newIndex = Module1.aeo(Module1.channelList, name);
+                newIndex = Module1.favAddFolder(Module1.channelList, name);
                 // A negative index means the folder limit is reached, so the node is taken back
                 // out.
                 if (newIndex >= 0) {
@@ -996,7 +996,7 @@ namespace AZrctrl
                 }
             } else {
                 if (e.Label != null) {
-                    Module1.aeq(Module1.channelList, Int32.Parse(e.Node.Name), Module1.String2WCHAR(e.Label));
+                    Module1.favRenameFolder(Module1.channelList, Int32.Parse(e.Node.Name), Module1.String2WCHAR(e.Label));
                 }
             }
         }
@@ -1066,7 +1066,7 @@ namespace AZrctrl
             // The list is cleared and the grid redrawn empty before the download. The argument 0
             // means get and 1 means put.
             if (!threadRunning) {
-                Module1.adn(Module1.channelList);
+                Module1.channelListClear(Module1.channelList);
                 populateChannelGrid();
                 thread = new Thread(thread_ChannelListGetPut);
                 threadRunning = true;
@@ -1083,9 +1083,9 @@ namespace AZrctrl
 
             if (!threadRunning) {
                 if (MessageBox.Show("The STB will reboot after channel list upload.\r\n\r\nContinue anyway?", "Put Channel List to STB", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
-                    // A null file name makes Module1.adl write the temporary file that the worker
-                    // uploads.
-                    if (Module1.adl(Module1.channelList, null)) {
+                    // A null file name makes Module1.chlWrite write the temporary file that the
+                    // worker uploads.
+                    if (Module1.chlWrite(Module1.channelList, null)) {
                         thread = new Thread(thread_ChannelListGetPut);
                         threadRunning = true;
                         thread.Start(1);
@@ -1110,12 +1110,12 @@ namespace AZrctrl
                     ofd.Filter = "Channel data file|*.chl";
                     if (ofd.ShowDialog() == DialogResult.OK && ofd.FileName != "") {
                         // The old list is cleared before reading. After a failed import the grid
-                        // shows whatever Module1.adg left behind.
-                        Module1.adn(Module1.channelList);
-                        if (Module1.adg(Module1.channelList, ofd.FileName)) {
+                        // shows whatever Module1.chlRead left behind.
+                        Module1.channelListClear(Module1.channelList);
+                        if (Module1.chlRead(Module1.channelList, ofd.FileName)) {
                             chFrom = "Import (" + Path.GetFileName(ofd.FileName) + "): ";
                         } else {
-                            MessageBox.Show("Import channel list data error:\r\n" + Module1.adk(Module1.channelList), "Import Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show("Import channel list data error:\r\n" + Module1.chlErrorText(Module1.channelList), "Import Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         // Load imported channel list file
                         populateChannelGrid();
@@ -1131,8 +1131,8 @@ namespace AZrctrl
                         sfd.FileName = "AZrctrl.chl";
                         sfd.Filter = "Channel data file|*.chl";
                         if (sfd.ShowDialog() == DialogResult.OK && sfd.FileName != "") {
-                            if (!Module1.adl(Module1.channelList, sfd.FileName)) {
-                                MessageBox.Show("Export channel list data error:\r\n" + Module1.adk(Module1.channelList), "Export Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            if (!Module1.chlWrite(Module1.channelList, sfd.FileName)) {
+                                MessageBox.Show("Export channel list data error:\r\n" + Module1.chlErrorText(Module1.channelList), "Export Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                             }
                         }
                     } else {
@@ -1165,25 +1165,25 @@ namespace AZrctrl
                 // Each combo list starts with an empty entry, so a cell without a name still has a
                 // matching item.
                 cgCountry.Items.Add("");
-                Count = (int)Module1.adr(Module1.channelList);
+                Count = (int)Module1.countryCount(Module1.channelList);
                 for (int i = 0; i < Count; i++) {
-                    String1 = new String(Module1.ads(Module1.channelList, i));
+                    String1 = new String(Module1.countryNameAt(Module1.channelList, i));
                     cgCountry.Items.Add(String1);
                 }
 
                 // Combo Box GenreId
                 cgGenre.Items.Add("");
-                Count = (int)Module1.adu(Module1.channelList);
+                Count = (int)Module1.genreCount(Module1.channelList);
                 for (int i = 0; i < Count; i++) {
-                    String1 = new String(Module1.adv(Module1.channelList, i));
+                    String1 = new String(Module1.genreNameAt(Module1.channelList, i));
                     cgGenre.Items.Add(String1);
                 }
 
                 // Combo Box ProviderId
                 cgProvider.Items.Add("");
-                Count = (int)Module1.adx(Module1.channelList);
+                Count = (int)Module1.providerCount(Module1.channelList);
                 for (int i = 0; i < Count; i++) {
-                    String1 = new String(Module1.ady(Module1.channelList, i));
+                    String1 = new String(Module1.providerNameAt(Module1.channelList, i));
                     cgProvider.Items.Add(String1);
                 }
 
@@ -1199,7 +1199,7 @@ namespace AZrctrl
                 // Channels on channelGrid
                 chTVCount = 0;
                 chRadioCount = 0;
-                Module1.adq(Module1.channelList, channelGrid, &channelGrid_AddRow);
+                Module1.channelListForEach(Module1.channelList, channelGrid, &channelGrid_AddRow);
                 channelGrid.ClearSelection();
                 clInfoLabel.Text = chFrom + "TV (" + chTVCount + ") | Radio (" + chRadioCount + ")";
             } else {
@@ -1226,15 +1226,15 @@ namespace AZrctrl
             TreeNode folder;
             TreeNode channel;
             chRow_st* row;
-            int Count = Module1.aea(Module1.channelList);
+            int Count = Module1.favFolderCount(Module1.channelList);
 
             channelFav.BeginUpdate();
             channelFav.Nodes.Clear();
             for (int i = 0; i < Count; i++) {
-                folder = new TreeNode(new String(Module1.aeb(Module1.channelList, i)), 0, 0);
+                folder = new TreeNode(new String(Module1.favFolderName(Module1.channelList, i)), 0, 0);
                 folder.Name = "" + i;
-                for (int j = 0; j < Module1.aed(Module1.channelList, i); j++) {
-                    row = Module1.aec(Module1.channelList, i, j);
+                for (int j = 0; j < Module1.favChannelCount(Module1.channelList, i); j++) {
+                    row = Module1.favChannel(Module1.channelList, i, j);
                     // Image 1 is tv and 2 is radio.
                     channel = new TreeNode(new String(row->name), (row->type == 2) ? 2 : 1, (row->type == 2) ? 2 : 1);
                     channel.Name = "" + j;
@@ -1256,7 +1256,7 @@ namespace AZrctrl
             DataGridViewRow row = channelGrid.Rows[e.RowIndex];
             object value = row.Cells[e.ColumnIndex].Value;
 
-            Module1.adm(Module1.channelList, (byte)Int32.Parse(row.Cells[0].Value.ToString()), (ushort)Int32.Parse(row.Cells[1].Value.ToString()), (ushort)Int32.Parse(row.Cells[2].Value.ToString()), (ushort)Int32.Parse(row.Cells[3].Value.ToString()), e.ColumnIndex, Module1.String2WCHAR((value == null) ? "" : value.ToString()));
+            Module1.channelSetField(Module1.channelList, (byte)Int32.Parse(row.Cells[0].Value.ToString()), (ushort)Int32.Parse(row.Cells[1].Value.ToString()), (ushort)Int32.Parse(row.Cells[2].Value.ToString()), (ushort)Int32.Parse(row.Cells[3].Value.ToString()), e.ColumnIndex, Module1.String2WCHAR((value == null) ? "" : value.ToString()));
         }
 
         /// <summary>
@@ -1273,9 +1273,9 @@ namespace AZrctrl
 
             networkName = new String(chRow_st->network);
             displayText = new String(chRow_st->name);
-            genreName = new String(Module1.adw(Module1.channelList, chRow_st->genreId));
-            providerName = new String(Module1.adz(Module1.channelList, chRow_st->provId));
-            countryName = new String(Module1.adt(Module1.channelList, chRow_st->cntryId));
+            genreName = new String(Module1.genreNameById(Module1.channelList, chRow_st->genreId));
+            providerName = new String(Module1.providerNameById(Module1.channelList, chRow_st->provId));
+            countryName = new String(Module1.countryNameById(Module1.channelList, chRow_st->cntryId));
 
             object[] s = {
                 (byte)chRow_st->netIndex,
@@ -1320,12 +1320,12 @@ namespace AZrctrl
                         // Channel Grid
                         itemMain = new ToolStripMenuItem();
                         itemMain.Text = "Add to Favorites";
-                        int favNumber = Module1.aea(Module1.channelList);
+                        int favNumber = Module1.favFolderCount(Module1.channelList);
                         if (favNumber > 0) {
                             itemMain.DropDownItemClicked += channelMenu_AddFavClick;
                             for (i = 0; i < favNumber; i++) {
                                 itemSub = new ToolStripMenuItem();
-                                itemSub.Text = new String(Module1.aeb(Module1.channelList, i));
+                                itemSub.Text = new String(Module1.favFolderName(Module1.channelList, i));
                                 // Name carries the folder index, which channelMenu_AddFavClick
                                 // parses.
                                 itemSub.Name = "" + i;
@@ -1390,13 +1390,13 @@ namespace AZrctrl
                 // Remove from Channel List
                 if (MessageBox.Show("Are you sure to delete '" + channelGrid[5, channelGrid.SelectedRows[0].Index].Value.ToString() + "' channel?", "Delete Channel", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
                     // Columns 0 to 3 together identify the channel. They are narrowed to byte and
-                    // ushort as Module1.aet expects.
+                    // ushort as Module1.channelDelete expects.
                     Step = (byte)Int32.Parse(channelGrid[0, channelGrid.SelectedRows[0].Index].Value.ToString());
                     NetId = (uint)Int32.Parse(channelGrid[1, channelGrid.SelectedRows[0].Index].Value.ToString());
                     TpId = (uint)Int32.Parse(channelGrid[2, channelGrid.SelectedRows[0].Index].Value.ToString());
                     SrvId = (uint)Int32.Parse(channelGrid[3, channelGrid.SelectedRows[0].Index].Value.ToString());
                     Type = (uint)Int32.Parse(channelGrid[4, channelGrid.SelectedRows[0].Index].Value.ToString());
-                    Module1.aet(Module1.channelList, Step, (ushort)NetId, (ushort)TpId, (ushort)SrvId);
+                    Module1.channelDelete(Module1.channelList, Step, (ushort)NetId, (ushort)TpId, (ushort)SrvId);
                     // The row is removed directly instead of refilling the grid, so the counters
                     // are adjusted by hand.
                     channelGrid.Rows.Remove(channelGrid.SelectedRows[0]);
@@ -1430,7 +1430,7 @@ namespace AZrctrl
             SrvId = (uint)Int32.Parse(channelGrid[3, channelGrid.SelectedRows[0].Index].Value.ToString());
             ChannelNum = (uint)Int32.Parse(e.ClickedItem.Name);
             // A false result means the folder already holds the maximum of 200 channels.
-            if (Module1.aen(Module1.channelList, Step, (ushort)NetId, (ushort)TpId, (ushort)SrvId, (short)ChannelNum)) {
+            if (Module1.favAddChannel(Module1.channelList, Step, (ushort)NetId, (ushort)TpId, (ushort)SrvId, (short)ChannelNum)) {
                 populateChannelFavorites();
             } else {
                 MessageBox.Show("Maximum of " + 200 + " channels per favorite folder.\r\n", "Add to Favorite Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -1461,14 +1461,14 @@ namespace AZrctrl
             } else if (e.ClickedItem.Text == "Remove this folder") {
                 if (MessageBox.Show("Are you sure to remove '" + channelFav.SelectedNode.Text + "' folder from favorites?", "Remove Favorite Folder", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
                     // The folder's Name holds its index, as set in channelFav_AfterLabelEdit.
-                    Module1.aer(Module1.channelList, Int32.Parse(channelFav.SelectedNode.Name));
+                    Module1.favRemoveFolder(Module1.channelList, Int32.Parse(channelFav.SelectedNode.Name));
                     populateChannelFavorites();
                 }
             } else if (e.ClickedItem.Text == "Remove this channel") {
                 if (MessageBox.Show("Are you sure to remove '" + channelFav.SelectedNode.Text + "' channel from favorites?", "Remove Favorite Channel", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
                     // The parent's Name is the folder index and the node's Name is the channel
                     // index within it.
-                    Module1.aes(Module1.channelList, Int32.Parse(channelFav.SelectedNode.Parent.Name), Int32.Parse(channelFav.SelectedNode.Name));
+                    Module1.favRemoveChannel(Module1.channelList, Int32.Parse(channelFav.SelectedNode.Parent.Name), Int32.Parse(channelFav.SelectedNode.Name));
                     populateChannelFavorites();
                 }
             }
@@ -1545,7 +1545,7 @@ namespace AZrctrl
             threadRunning = true;
             Module1.resPlaySound(1);
             // On failure the screen is left untouched.
-            if (Module1.abw(Module1.azconn, (byte)cmd, false) == true) {
+            if (Module1.boxSendKey(Module1.azconn, (byte)cmd, false) == true) {
                 if (checkEnableSC.Checked == true) {
                     if (checkAutomaticSC.Checked == true) {
                         thread_ScreenCapture();
@@ -1571,8 +1571,8 @@ namespace AZrctrl
             parms = new object[] { "Running script..." };
             this.Invoke(new statusTask_TextCallback(statusTask_Text), parms);
 
-            uint* ScriptAddress = Module1.acs(Module1.rcb, (int)scriptIndex);
-            ScriptCount = (int)Module1.acu(Module1.rcb, (int)scriptIndex);
+            uint* ScriptAddress = Module1.scriptButtons(Module1.rcb, (int)scriptIndex);
+            ScriptCount = (int)Module1.scriptLength(Module1.rcb, (int)scriptIndex);
             // Progress is split evenly. Four steps give 25, 50, 75 and 100.
             step = 100.0 / ScriptCount;
             for (i = 0; i < ScriptCount; i++) {
@@ -1582,9 +1582,9 @@ namespace AZrctrl
                 if (i > 0) {
                     Thread.Sleep(300);
                 }
-                // The script buffer holds button numbers. Each one is converted by Module1.ack
-                // before sending.
-                if (!Module1.abw(Module1.azconn, Module1.ack(Module1.rcb, (int)*(ScriptAddress + i)), false)) {
+                // The script buffer holds button numbers. Each one is converted by
+                // Module1.rcButtonCode before sending.
+                if (!Module1.boxSendKey(Module1.azconn, Module1.rcButtonCode(Module1.rcb, (int)*(ScriptAddress + i)), false)) {
                     // On failure the script stops, the capture is marked outdated and the status
                     // is cleared.
                     if (checkEnableSC.Checked) {
@@ -1634,7 +1634,7 @@ namespace AZrctrl
 
             // Element 0 of the buffer is the count including itself, and elements 1 to Count-1 are
             // the buttons. A count above 1 means at least one button.
-            buttonString = Module1.acx(Module1.rcb, (int)setIndex, Module1.String2WCHAR(vkText.Text));
+            buttonString = Module1.vkButtonString(Module1.rcb, (int)setIndex, Module1.String2WCHAR(vkText.Text));
             if (buttonString != null && *buttonString > 1) {
                 // The controls are disabled during sending so the text cannot change under the
                 // worker.
@@ -1652,7 +1652,7 @@ namespace AZrctrl
                     if (i > 1) {
                         Thread.Sleep(300);
                     }
-                    if (!Module1.abw(Module1.azconn, Module1.ack(Module1.rcb, (int)*(buttonString + i)), false)) {
+                    if (!Module1.boxSendKey(Module1.azconn, Module1.rcButtonCode(Module1.rcb, (int)*(buttonString + i)), false)) {
                         if (checkEnableSC.Checked) {
                             parms = new object[] { };
                             this.Invoke(new pictureSC_OutdateCallback(pictureSC_Outdate), parms);
@@ -1683,7 +1683,7 @@ namespace AZrctrl
                     }
                 }
             } else {
-                // Reached when Module1.acx returns null or no buttons.
+                // Reached when Module1.vkButtonString returns null or no buttons.
                 parms = new object[] { "String empty, too large or with invalid characters.", "Virtual Keyboard Error" };
                 this.Invoke(new threadMsgBox_ErrorCallback(threadMsgBox_Error), parms);
             }
@@ -1701,8 +1701,8 @@ namespace AZrctrl
             threadRunning = true;
             parms = new object[] { "Rebooting STB..." };
             this.Invoke(new statusTask_TextCallback(statusTask_Text), parms);
-            if (!Module1.abz(Module1.azconn)) {
-                parms = new object[] { Module1.abv(Module1.azconn), "Reboot STB" };
+            if (!Module1.boxReboot(Module1.azconn)) {
+                parms = new object[] { Module1.boxError(Module1.azconn), "Reboot STB" };
                 this.Invoke(new threadMsgBox_ErrorCallback(threadMsgBox_Error), parms);
             }
             parms = new object[] { "" };
@@ -1721,11 +1721,11 @@ namespace AZrctrl
             parms = new object[] { true };
             this.Invoke(new statusProgress_IndefinideValueCallback(statusProgress_IndefinideValue), parms);
             // On failure the picture is left as it was.
-            if (Module1.abx(Module1.azconn)) {
+            if (Module1.boxGetScreen(Module1.azconn)) {
                 parms = new object[] { };
                 this.Invoke(new pictureSC_UpdateCallback(pictureSC_Update), parms);
             } else {
-                parms = new object[] { Module1.abv(Module1.azconn), "Screen Capture" };
+                parms = new object[] { Module1.boxError(Module1.azconn), "Screen Capture" };
                 this.Invoke(new threadMsgBox_ErrorCallback(threadMsgBox_Error), parms);
             }
             parms = new object[] { false };
@@ -1746,13 +1746,13 @@ namespace AZrctrl
             this.Invoke(new statusTask_TextCallback(statusTask_Text), parms);
             parms = new object[] { true };
             this.Invoke(new statusProgress_IndefinideValueCallback(statusProgress_IndefinideValue), parms);
-            if (get ? Module1.abq(Module1.azconn) : Module1.abr(Module1.azconn)) {
+            if (get ? Module1.boxGetChannelList(Module1.azconn) : Module1.boxPutChannelList(Module1.azconn)) {
                 if (get) {
                     parms = new object[] { };
                     this.Invoke(new loadChannelGridFromTempFileCallback(loadChannelGridFromTempFile), parms);
                 }
             } else {
-                parms = new object[] { Module1.abv(Module1.azconn), get ? "Get Channel List" : "Put Channel List" };
+                parms = new object[] { Module1.boxError(Module1.azconn), get ? "Get Channel List" : "Put Channel List" };
                 this.Invoke(new threadMsgBox_ErrorCallback(threadMsgBox_Error), parms);
             }
             parms = new object[] { false };

@@ -333,7 +333,7 @@ namespace AZrctrl
             }
         }
 
-        // SETTINGS AND THE BOX LIST (ab*)
+        // SETTINGS AND THE BOX LIST
 
         // The settings file beside the program
         private static String settingsFile(String file)
@@ -342,7 +342,7 @@ namespace AZrctrl
         }
 
         // Loads the settings file (null: the one beside the program); a missing file keeps the defaults.
-        public static void aba(String file)
+        public static void settingsLoad(String file)
         {
             String[] pair;
             String selected = null;
@@ -366,20 +366,20 @@ namespace AZrctrl
                     case "selected": selected = pair[1]; break;
                     case "stb":
                         String[] stb = pair[1].Split('\t');
-                        if (stb.Length == 2) { abk(settings, stb[0], stb[1]); }
+                        if (stb.Length == 2) { stbAdd(settings, stb[0], stb[1]); }
                         break;
                 }
             }
             if (selected != null) {
-                abm(settings, String2WCHAR(selected));
+                stbSelect(settings, String2WCHAR(selected));
             }
         }
 
         // Saves the settings file (null: the one beside the program).
-        public static void abb(String file)
+        public static void settingsSave(String file)
         {
             StringBuilder sb = new StringBuilder();
-            String selected = WCHAR2String(abj(settings, 0));
+            String selected = WCHAR2String(stbSelectedField(settings, 0));
 
             sb.Append("lastSize=" + settings->lastSize + "\r\n");
             sb.Append("posX=" + settings->posX + "\r\nposY=" + settings->posY + "\r\n");
@@ -395,7 +395,7 @@ namespace AZrctrl
         }
 
         // Restarts (true) or steps (false) through the box names; null after the last.
-        public static char* abi(Settings_st* s, bool restart)
+        public static char* stbEnumName(Settings_st* s, bool restart)
         {
             if (restart) {
                 stbEnum = 0;
@@ -408,7 +408,7 @@ namespace AZrctrl
         }
 
         // The chosen box's name (0) or address (1), null when none is chosen.
-        public static char* abj(Settings_st* s, int field)
+        public static char* stbSelectedField(Settings_st* s, int field)
         {
             if (s->stbSelected < 0) {
                 return null;
@@ -417,7 +417,7 @@ namespace AZrctrl
         }
 
         // Adds a box: 0 added, 1 a field is empty, 2 the name is listed, 3 the list is full.
-        public static int abk(Settings_st* s, String name, String address)
+        public static int stbAdd(Settings_st* s, String name, String address)
         {
             name = name.Trim();
             address = address.Trim();
@@ -437,7 +437,7 @@ namespace AZrctrl
         }
 
         // Chooses the box of that name; an unknown name leaves the choice as it was.
-        public static void abm(Settings_st* s, char* name)
+        public static void stbSelect(Settings_st* s, char* name)
         {
             int i = stbIndex(s, new String(name));
             if (i >= 0) {
@@ -457,7 +457,7 @@ namespace AZrctrl
         }
 
         // Keeps the window placement; while maximised the normal bounds stay and lastSize is 1.
-        public static void abp(Settings_st* s, int top, int left, int width, int height, int maximised)
+        public static void settingsSetPlacement(Settings_st* s, int top, int left, int width, int height, int maximised)
         {
             if (maximised != 0) {
                 s->lastSize = 1;
@@ -471,25 +471,25 @@ namespace AZrctrl
         }
 
         // Points the connection at the chosen box's address (none when no box is chosen).
-        public static void abu(AZConn_st* conn)
+        public static void boxSetAddress(AZConn_st* conn)
         {
-            setText(conn->address, Settings_st.TEXT_LEN, WCHAR2String(abj(settings, 1)) ?? "");
+            setText(conn->address, Settings_st.TEXT_LEN, WCHAR2String(stbSelectedField(settings, 1)) ?? "");
         }
 
         // Sends one key (hold: a long press); true when the box answered OK.
-        public static bool abw(AZConn_st* conn, byte command, bool hold)
+        public static bool boxSendKey(AZConn_st* conn, byte command, bool hold)
         {
             return boxRequest(conn, "GET", "/rc?key=" + command + (hold ? "&hold=1" : ""), null, 2000) != null;
         }
 
         // The text of the connection's last failure.
-        public static String abv(AZConn_st* conn)
+        public static String boxError(AZConn_st* conn)
         {
             return new String(conn->error);
         }
 
         // Fetches the box's screen; true when it came as an image.
-        public static bool abx(AZConn_st* conn)
+        public static bool boxGetScreen(AZConn_st* conn)
         {
             byte[] data = boxRequest(conn, "GET", "/screenshot", null, 5000);
             if (data == null) {
@@ -508,20 +508,20 @@ namespace AZrctrl
             }
         }
 
-        // A new image of the last screen abx fetched.
-        public static Image aby(AZConn_st* conn)
+        // A new image of the last screen boxGetScreen fetched.
+        public static Image boxScreenImage(AZConn_st* conn)
         {
             return new Bitmap(screen);
         }
 
         // Asks the box to restart.
-        public static bool abz(AZConn_st* conn)
+        public static bool boxReboot(AZConn_st* conn)
         {
             return boxRequest(conn, "GET", "/reboot", null, 5000) != null;
         }
 
         // Downloads the box's channel list into the temporary file.
-        public static bool abq(AZConn_st* conn)
+        public static bool boxGetChannelList(AZConn_st* conn)
         {
             byte[] data = boxRequest(conn, "GET", "/channels", null, 10000);
             if (data != null) {
@@ -531,7 +531,7 @@ namespace AZrctrl
         }
 
         // Uploads the temporary file as the box's channel list; the box restarts.
-        public static bool abr(AZConn_st* conn)
+        public static bool boxPutChannelList(AZConn_st* conn)
         {
             return boxRequest(conn, "PUT", "/channels", File.ReadAllBytes(chlTempFile), 10000) != null;
         }
@@ -571,10 +571,10 @@ namespace AZrctrl
             }
         }
 
-        // THE REMOTE'S BUTTONS, SCRIPTS AND KEYBOARD (ac*)
+        // THE REMOTE'S BUTTONS, SCRIPTS AND KEYBOARD
 
         // Loads the scripts file (null: rcscripts.txt beside the program); gives the number of scripts.
-        public static int aca(RCB* r, String file)
+        public static int scriptsLoad(RCB* r, String file)
         {
             int button;
             String line;
@@ -597,7 +597,7 @@ namespace AZrctrl
                     r->scriptCount++;
                 } else if (line.Length > 0 && r->scriptCount > 0 && r->scriptUsed < RCB.SCRIPT_BUTTONS) {
                     // A line that names no button is left out.
-                    button = acm(r, String2WCHAR(line));
+                    button = rcButtonByName(r, String2WCHAR(line));
                     if (button != 0xff) {
                         r->scriptButton[r->scriptUsed++] = (uint)button;
                         r->scriptLen[r->scriptCount - 1]++;
@@ -608,13 +608,13 @@ namespace AZrctrl
         }
 
         // The command code the box takes for a button.
-        public static byte ack(RCB* r, int button)
+        public static byte rcButtonCode(RCB* r, int button)
         {
             return r->code[button];
         }
 
         // The button at a point of the remote's picture, 255 for none.
-        public static int acl(RCB* r, int x, int y)
+        public static int rcButtonAt(RCB* r, int x, int y)
         {
             short* rect;
             for (int i = 0; i < r->count; i++) {
@@ -627,7 +627,7 @@ namespace AZrctrl
         }
 
         // The button for a name (any case), 0xff for none.
-        public static int acm(RCB* r, char* name)
+        public static int rcButtonByName(RCB* r, char* name)
         {
             String text = new String(name);
             for (int i = 0; i < r->count; i++) {
@@ -639,7 +639,7 @@ namespace AZrctrl
         }
 
         // The button for a key, 0xff for none.
-        public static int acn(RCB* r, uint keyData)
+        public static int rcButtonByKey(RCB* r, uint keyData)
         {
             for (int i = 0; i < r->count; i++) {
                 if (r->key[i] == keyData) {
@@ -650,13 +650,13 @@ namespace AZrctrl
         }
 
         // The display text of a button's key, null for no button.
-        public static char* aco(RCB* r, int button)
+        public static char* rcButtonKeyText(RCB* r, int button)
         {
             return (button >= 0 && button < r->count) ? r->keyText + button * RCB.NAME_LEN : null;
         }
 
         // Restarts (true) or steps (false) through the button names; null after the last.
-        public static char* acp(RCB* r, bool restart)
+        public static char* rcButtonEnumName(RCB* r, bool restart)
         {
             if (restart) {
                 r->enumButton = 0;
@@ -669,13 +669,13 @@ namespace AZrctrl
         }
 
         // The number of button names.
-        public static uint acq(RCB* r)
+        public static uint rcButtonCount(RCB* r)
         {
             return (uint)r->count;
         }
 
         // The script's index for a name, -1 for none.
-        public static int acr(RCB* r, char* name)
+        public static int scriptByName(RCB* r, char* name)
         {
             String text = new String(name);
             for (int i = 0; i < r->scriptCount; i++) {
@@ -687,13 +687,13 @@ namespace AZrctrl
         }
 
         // The script's button numbers.
-        public static uint* acs(RCB* r, int script)
+        public static uint* scriptButtons(RCB* r, int script)
         {
             return r->scriptButton + r->scriptStart[script];
         }
 
         // Restarts (true) or steps (false) through the script names; null after the last.
-        public static char* act(RCB* r, bool restart)
+        public static char* scriptEnumName(RCB* r, bool restart)
         {
             if (restart) {
                 r->enumScript = 0;
@@ -706,13 +706,13 @@ namespace AZrctrl
         }
 
         // How many buttons the script presses.
-        public static uint acu(RCB* r, int script)
+        public static uint scriptLength(RCB* r, int script)
         {
             return (uint)r->scriptLen[script];
         }
 
         // True when the keyboard set holds the character.
-        public static bool acw(RCB* r, int set, sbyte ch)
+        public static bool vkSetHasChar(RCB* r, int set, sbyte ch)
         {
             return ch > 0 && ((String)vkSets[set][1]).IndexOf((char)ch) >= 0;
         }
@@ -722,14 +722,14 @@ namespace AZrctrl
         /// to each character's cell with the arrows, then OK. Element 0 is the count including
         /// itself. Null when a character is not in the set or the presses do not fit.
         /// </summary>
-        public static uint* acx(RCB* r, int set, char* text)
+        public static uint* vkButtonString(RCB* r, int set, char* text)
         {
             int columns = (int)vkSets[set][0];
             String cells = (String)vkSets[set][1];
             int row = 0, column = 0, cell, count = 1;
-            int up = acm(r, String2WCHAR("UP")), down = acm(r, String2WCHAR("DOWN"));
-            int left = acm(r, String2WCHAR("LEFT")), right = acm(r, String2WCHAR("RIGHT"));
-            int ok = acm(r, String2WCHAR("OK"));
+            int up = rcButtonByName(r, String2WCHAR("UP")), down = rcButtonByName(r, String2WCHAR("DOWN"));
+            int left = rcButtonByName(r, String2WCHAR("LEFT")), right = rcButtonByName(r, String2WCHAR("RIGHT"));
+            int ok = rcButtonByName(r, String2WCHAR("OK"));
 
             for (char* p = text; *p != '\0'; p++) {
                 cell = cells.IndexOf(*p);
@@ -750,7 +750,7 @@ namespace AZrctrl
             return r->vkButtons;
         }
 
-        // THE CHANNEL LIST (ad*)
+        // THE CHANNEL LIST
 
         // Records a failure of the .chl reader or writer (line 0: not about a line); always false.
         private static bool chlError(chList_st* list, int line, String reason)
@@ -803,8 +803,8 @@ namespace AZrctrl
             return null;
         }
 
-        // Reads a .chl file (null: the temporary file) into the list; false with the reason in adk.
-        public static bool adg(chList_st* list, String file)
+        // Reads a .chl file (null: the temporary file) into the list; false with the reason in chlErrorText.
+        public static bool chlRead(chList_st* list, String file)
         {
             String[] lines;
             String[] f;
@@ -866,7 +866,7 @@ namespace AZrctrl
                             list->size++;
                             break;
                         case "folders":
-                            if (aeo(list, String2WCHAR(lines[n - 1])) < 0) {
+                            if (favAddFolder(list, String2WCHAR(lines[n - 1])) < 0) {
                                 return chlError(list, n, "more than " + chList_st.FAV_MAX + " favorite folders");
                             }
                             break;
@@ -883,7 +883,7 @@ namespace AZrctrl
                             if (findChannel(list, netIndex, netId, tpId, srvId) == null) {
                                 return chlError(list, n, "the favorite is not in [channels]");
                             }
-                            if (!aen(list, netIndex, netId, tpId, srvId, (short)folder)) {
+                            if (!favAddChannel(list, netIndex, netId, tpId, srvId, (short)folder)) {
                                 return chlError(list, n, "more than " + chList_st.FAV_CHANNELS + " channels in a favorite folder");
                             }
                             break;
@@ -909,8 +909,8 @@ namespace AZrctrl
             return true;
         }
 
-        // Writes the list to a .chl file (null: the temporary file); false with the reason in adk.
-        public static bool adl(chList_st* list, String file)
+        // Writes the list to a .chl file (null: the temporary file); false with the reason in chlErrorText.
+        public static bool chlWrite(chList_st* list, String file)
         {
             StringBuilder sb = new StringBuilder();
             chRow_st* row;
@@ -954,14 +954,14 @@ namespace AZrctrl
             }
         }
 
-        // Why the last adg or adl failed.
-        public static String adk(chList_st* list)
+        // Why the last chlRead or chlWrite failed.
+        public static String chlErrorText(chList_st* list)
         {
             return new String(list->error);
         }
 
         // Sets a channel's field from an edited grid cell (column 5 name, 9 HD, 10 Skip, 11 Lock, 12 genre, 13 provider, 14 country).
-        public static void adm(chList_st* list, byte netIndex, ushort netId, ushort tpId, ushort srvId, int column, char* value)
+        public static void channelSetField(chList_st* list, byte netIndex, ushort netId, ushort tpId, ushort srvId, int column, char* value)
         {
             chRow_st* row = findChannel(list, netIndex, netId, tpId, srvId);
             String text = new String(value);
@@ -981,14 +981,14 @@ namespace AZrctrl
         }
 
         // Empties the list.
-        public static void adn(chList_st* list)
+        public static void channelListClear(chList_st* list)
         {
             list->size = 0;
             list->netCount = list->genreCount = list->provCount = list->cntryCount = list->favCount = 0;
         }
 
         // Calls addRow for each channel.
-        public static void adq(chList_st* list, DataGridView grid, delegate*<DataGridView, chRow_st*, void> addRow)
+        public static void channelListForEach(chList_st* list, DataGridView grid, delegate*<DataGridView, chRow_st*, void> addRow)
         {
             for (int i = 0; i < list->size; i++) {
                 addRow(grid, list->rows + i);
@@ -996,88 +996,88 @@ namespace AZrctrl
         }
 
         // The number of countries.
-        public static uint adr(chList_st* list)
+        public static uint countryCount(chList_st* list)
         {
             return (uint)list->cntryCount;
         }
 
         // The country name at index i.
-        public static char* ads(chList_st* list, int i)
+        public static char* countryNameAt(chList_st* list, int i)
         {
             return list->cntrys[i].name;
         }
 
         // The country name for an id, "" when none.
-        public static char* adt(chList_st* list, int id)
+        public static char* countryNameById(chList_st* list, int id)
         {
             return tableName(list->cntrys, list->cntryCount, id);
         }
 
         // The number of genres.
-        public static uint adu(chList_st* list)
+        public static uint genreCount(chList_st* list)
         {
             return (uint)list->genreCount;
         }
 
         // The genre name at index i.
-        public static char* adv(chList_st* list, int i)
+        public static char* genreNameAt(chList_st* list, int i)
         {
             return list->genres[i].name;
         }
 
         // The genre name for an id, "" when none.
-        public static char* adw(chList_st* list, int id)
+        public static char* genreNameById(chList_st* list, int id)
         {
             return tableName(list->genres, list->genreCount, id);
         }
 
         // The number of providers.
-        public static uint adx(chList_st* list)
+        public static uint providerCount(chList_st* list)
         {
             return (uint)list->provCount;
         }
 
         // The provider name at index i.
-        public static char* ady(chList_st* list, int i)
+        public static char* providerNameAt(chList_st* list, int i)
         {
             return list->provs[i].name;
         }
 
         // The provider name for an id, "" when none.
-        public static char* adz(chList_st* list, int id)
+        public static char* providerNameById(chList_st* list, int id)
         {
             return tableName(list->provs, list->provCount, id);
         }
 
-        // FAVORITES (ae*)
+        // FAVORITES
 
         // The number of favorite folders.
-        public static int aea(chList_st* list)
+        public static int favFolderCount(chList_st* list)
         {
             return list->favCount;
         }
 
         // A favorite folder's name.
-        public static char* aeb(chList_st* list, int folder)
+        public static char* favFolderName(chList_st* list, int folder)
         {
             return list->favs[folder].name;
         }
 
         // The channel at index i of a folder.
-        public static chRow_st* aec(chList_st* list, int folder, int i)
+        public static chRow_st* favChannel(chList_st* list, int folder, int i)
         {
             chFav_st* fav = list->favs + folder;
             return findChannel(list, fav->netIndex[i], fav->netId[i], fav->tpId[i], fav->srvId[i]);
         }
 
         // The number of channels in a folder.
-        public static int aed(chList_st* list, int folder)
+        public static int favChannelCount(chList_st* list, int folder)
         {
             return list->favs[folder].count;
         }
 
         // Adds a channel to a folder; false when the folder holds the most it can.
-        public static bool aen(chList_st* list, byte netIndex, ushort netId, ushort tpId, ushort srvId, short folder)
+        public static bool favAddChannel(chList_st* list, byte netIndex, ushort netId, ushort tpId, ushort srvId, short folder)
         {
             chFav_st* fav = list->favs + folder;
             if (fav->count == chList_st.FAV_CHANNELS) {
@@ -1092,7 +1092,7 @@ namespace AZrctrl
         }
 
         // Adds a folder and gives its index, -1 when there are as many folders as allowed.
-        public static int aeo(chList_st* list, char* name)
+        public static int favAddFolder(chList_st* list, char* name)
         {
             if (list->favCount == chList_st.FAV_MAX) {
                 return -1;
@@ -1103,13 +1103,13 @@ namespace AZrctrl
         }
 
         // Renames a folder.
-        public static void aeq(chList_st* list, int folder, char* name)
+        public static void favRenameFolder(chList_st* list, int folder, char* name)
         {
             setText(list->favs[folder].name, 64, new String(name));
         }
 
         // Removes a folder.
-        public static void aer(chList_st* list, int folder)
+        public static void favRemoveFolder(chList_st* list, int folder)
         {
             for (int i = folder; i < list->favCount - 1; i++) {
                 list->favs[i] = list->favs[i + 1];
@@ -1118,7 +1118,7 @@ namespace AZrctrl
         }
 
         // Removes the channel at index i from a folder.
-        public static void aes(chList_st* list, int folder, int i)
+        public static void favRemoveChannel(chList_st* list, int folder, int i)
         {
             chFav_st* fav = list->favs + folder;
             for (int j = i; j < fav->count - 1; j++) {
@@ -1131,7 +1131,7 @@ namespace AZrctrl
         }
 
         // Deletes a channel from the list and from every folder.
-        public static void aet(chList_st* list, byte netIndex, ushort netId, ushort tpId, ushort srvId)
+        public static void channelDelete(chList_st* list, byte netIndex, ushort netId, ushort tpId, ushort srvId)
         {
             chRow_st* row = findChannel(list, netIndex, netId, tpId, srvId);
             chFav_st* fav;
@@ -1140,7 +1140,7 @@ namespace AZrctrl
                 fav = list->favs + i;
                 for (int j = fav->count - 1; j >= 0; j--) {
                     if (fav->netIndex[j] == netIndex && fav->netId[j] == netId && fav->tpId[j] == tpId && fav->srvId[j] == srvId) {
-                        aes(list, i, j);
+                        favRemoveChannel(list, i, j);
                     }
                 }
             }

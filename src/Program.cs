@@ -13,10 +13,10 @@ namespace AZrctrl
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Module1.aba(null);
-            Module1.aca(Module1.rcb, null);
+            Module1.settingsLoad(null);
+            Module1.scriptsLoad(Module1.rcb, null);
             Application.Run(new MainForm());
-            Module1.abb(null);
+            Module1.settingsSave(null);
         }
     }
 }

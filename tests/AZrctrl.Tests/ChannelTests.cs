@@ -115,10 +115,10 @@ namespace AZrctrl.Tests
         {
             String file = Path.GetTempFileName();
             File.WriteAllText(file, text);
-            Module1.adn(Module1.channelList);
-            Assert.False(Module1.adg(Module1.channelList, file));
-            Assert.Equal(reason, Module1.adk(Module1.channelList));
-            Assert.False(Module1.adg(Module1.channelList, file + ".missing"));
+            Module1.channelListClear(Module1.channelList);
+            Assert.False(Module1.chlRead(Module1.channelList, file));
+            Assert.Equal(reason, Module1.chlErrorText(Module1.channelList));
+            Assert.False(Module1.chlRead(Module1.channelList, file + ".missing"));
         }
 
         [Fact]
@@ -190,7 +190,7 @@ namespace AZrctrl.Tests
                 // The new folder's edit ends unchanged, then folders are renamed.
                 ui.Click("channelMenu_FavoritesClick", "Add New Folder");
                 fav.SelectedNode.EndEdit(false);
-                Assert.Equal("New Folder", new String(Module1.aeb(Module1.channelList, 1)));
+                Assert.Equal("New Folder", new String(Module1.favFolderName(Module1.channelList, 1)));
                 ui.Call("channelFav_AfterLabelEdit", fav, new NodeLabelEditEventArgs(fav.Nodes[1], "Sports"));
                 ui.Call("channelFav_AfterLabelEdit", fav, new NodeLabelEditEventArgs(fav.Nodes[0], "Night"));
                 grid.Rows[3].Selected = true;
@@ -215,10 +215,10 @@ namespace AZrctrl.Tests
                 DataGridView grid = Get(ui);
                 TreeView fav = ui.Get<TreeView>("channelFav");
                 for (int i = 1; i < 50; i++) {
-                    Assert.Equal(i, Module1.aeo(Module1.channelList, Module1.String2WCHAR("Folder " + i)));
+                    Assert.Equal(i, Module1.favAddFolder(Module1.channelList, Module1.String2WCHAR("Folder " + i)));
                 }
                 for (int i = 2; i < 200; i++) {
-                    Assert.True(Module1.aen(Module1.channelList, 1, 1, 1019, 28007, 0));
+                    Assert.True(Module1.favAddChannel(Module1.channelList, 1, 1, 1019, 28007, 0));
                 }
                 ui.Call("populateChannelFavorites");
 
@@ -229,7 +229,7 @@ namespace AZrctrl.Tests
 
                 Assert.Equal(new[] { "Maximum of 50 favorite folders are allowed.\r\n", "Maximum of 200 channels per favorite folder.\r\n" }, ui.Messages.ToArray());
                 Assert.Equal(50, fav.Nodes.Count);
-                Assert.Equal(200, Module1.aed(Module1.channelList, 0));
+                Assert.Equal(200, Module1.favChannelCount(Module1.channelList, 0));
             }
         }
 

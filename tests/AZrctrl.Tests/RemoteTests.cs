@@ -135,8 +135,8 @@ namespace AZrctrl.Tests
             using (UI ui = new UI()) {
                 // A box whose stand-in is not running.
                 String stopped = UI.FreeAddress();
-                Module1.abk(Module1.settings, "Stopped", stopped);
-                Module1.abm(Module1.settings, Module1.String2WCHAR("Stopped"));
+                Module1.stbAdd(Module1.settings, "Stopped", stopped);
+                Module1.stbSelect(Module1.settings, Module1.String2WCHAR("Stopped"));
                 ui.Open();
                 Stopwatch watch = Stopwatch.StartNew();
                 ui.Call("ProcessCmdKey", Key(Keys.D1));

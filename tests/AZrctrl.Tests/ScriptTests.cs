@@ -26,29 +26,29 @@ namespace AZrctrl.Tests
 
         private static uint[] Presses(int set, String text)
         {
-            uint* buffer = Module1.acx(Module1.rcb, set, Module1.String2WCHAR(text));
-            return (buffer == null) ? null : Enumerable.Range(1, (int)buffer[0] - 1).Select(i => (uint)Module1.ack(Module1.rcb, (int)buffer[i])).ToArray();
+            uint* buffer = Module1.vkButtonString(Module1.rcb, set, Module1.String2WCHAR(text));
+            return (buffer == null) ? null : Enumerable.Range(1, (int)buffer[0] - 1).Select(i => (uint)Module1.rcButtonCode(Module1.rcb, (int)buffer[i])).ToArray();
         }
 
         [Fact]
         public void Scripts_are_read_by_name_with_the_buttons_they_name()
         {
-            Assert.Equal(2, Module1.aca(Module1.rcb, WriteScripts()));
-            Assert.Equal(new[] { "Fox Channel", "Turn Off" }, Names(restart => (IntPtr)Module1.act(Module1.rcb, restart)));
-            Assert.Equal(1, Module1.acr(Module1.rcb, Module1.String2WCHAR("Turn Off")));
-            Assert.Equal(-1, Module1.acr(Module1.rcb, Module1.String2WCHAR("Nothing")));
+            Assert.Equal(2, Module1.scriptsLoad(Module1.rcb, WriteScripts()));
+            Assert.Equal(new[] { "Fox Channel", "Turn Off" }, Names(restart => (IntPtr)Module1.scriptEnumName(Module1.rcb, restart)));
+            Assert.Equal(1, Module1.scriptByName(Module1.rcb, Module1.String2WCHAR("Turn Off")));
+            Assert.Equal(-1, Module1.scriptByName(Module1.rcb, Module1.String2WCHAR("Nothing")));
 
             // Lines naming no button are left out; names match in any case.
-            uint* buttons = Module1.acs(Module1.rcb, 0);
-            Assert.Equal(3u, Module1.acu(Module1.rcb, 0));
-            Assert.Equal(new byte[] { 8, 3, 16 }, new[] { Module1.ack(Module1.rcb, (int)buttons[0]), Module1.ack(Module1.rcb, (int)buttons[1]), Module1.ack(Module1.rcb, (int)buttons[2]) });
+            uint* buttons = Module1.scriptButtons(Module1.rcb, 0);
+            Assert.Equal(3u, Module1.scriptLength(Module1.rcb, 0));
+            Assert.Equal(new byte[] { 8, 3, 16 }, new[] { Module1.rcButtonCode(Module1.rcb, (int)buttons[0]), Module1.rcButtonCode(Module1.rcb, (int)buttons[1]), Module1.rcButtonCode(Module1.rcb, (int)buttons[2]) });
         }
 
         [Fact]
         public void A_script_from_the_remote_menu_sends_its_buttons_in_order()
         {
             using (UI ui = new UI()) {
-                Module1.aca(Module1.rcb, WriteScripts());
+                Module1.scriptsLoad(Module1.rcb, WriteScripts());
                 ui.Open();
                 ToolStripItemCollection items = ui.Get<ToolStripMenuItem>("menuRemote").DropDownItems;
                 Assert.Equal(new[] { "Fox Channel", "Turn Off" }, new[] { items[4].Text, items[5].Text });
@@ -115,8 +115,8 @@ namespace AZrctrl.Tests
             Assert.Null(Presses(4, "Ab"));
             // Fifty trips between opposite corners do not fit the buffer.
             Assert.Null(Presses(8, String.Concat(Enumerable.Repeat("1#", 50))));
-            Assert.True(Module1.acw(Module1.rcb, 8, (sbyte)'#'));
-            Assert.False(Module1.acw(Module1.rcb, 8, (sbyte)'A'));
+            Assert.True(Module1.vkSetHasChar(Module1.rcb, 8, (sbyte)'#'));
+            Assert.False(Module1.vkSetHasChar(Module1.rcb, 8, (sbyte)'A'));
         }
     }
 }

@@ -79,16 +79,16 @@ namespace AZrctrl.Tests
         {
             String file = Path.GetTempFileName();
             using (UI ui = new UI(false)) {
-                Module1.abk(Module1.settings, "Living", "10.1.1.1");
-                Module1.abk(Module1.settings, "Bedroom", "10.1.1.2");
-                Module1.abm(Module1.settings, Module1.String2WCHAR("Bedroom"));
+                Module1.stbAdd(Module1.settings, "Living", "10.1.1.1");
+                Module1.stbAdd(Module1.settings, "Bedroom", "10.1.1.2");
+                Module1.stbSelect(Module1.settings, Module1.String2WCHAR("Bedroom"));
                 MainForm form = ui.Open();
                 ui.Click("menuChannel_Clicked", "Show Provider");
                 form.Bounds = new Rectangle(120, 80, 1000, 700);
-                Module1.abb(file);
+                Module1.settingsSave(file);
             }
             using (UI ui = new UI(false)) {
-                Module1.aba(file);
+                Module1.settingsLoad(file);
                 MainForm form = ui.Open();
                 Assert.Equal(new Rectangle(120, 80, 1000, 700), form.Bounds);
                 Assert.Equal("Bedroom @ 10.1.1.2", ui.Get<ToolStripStatusLabel>("statusConnection").Text);
@@ -96,11 +96,11 @@ namespace AZrctrl.Tests
                 Assert.False(ui.Get<DataGridView>("channelGrid").Columns[14].Visible);
 
                 // Maximised (Xvfb has no window manager to maximise), the normal bounds stay.
-                Module1.abp(Module1.settings, 0, 0, 1280, 1024, 1);
-                Module1.abb(file);
+                Module1.settingsSetPlacement(Module1.settings, 0, 0, 1280, 1024, 1);
+                Module1.settingsSave(file);
             }
             using (UI ui = new UI(false)) {
-                Module1.aba(file);
+                Module1.settingsLoad(file);
                 Assert.Equal(new[] { 1, 120, 80, 1000, 700 }, new[] { Module1.settings->lastSize, Module1.settings->posX, Module1.settings->posY, Module1.settings->sizeW, Module1.settings->sizeH });
                 using (MainForm form = new MainForm()) {
                     Assert.Equal(FormWindowState.Maximized, form.WindowState);

@@ -33,8 +33,8 @@ namespace AZrctrl.Tests
 
         public UI(bool withBox = true)
         {
-            Module1.adn(Module1.channelList);
-            Module1.aca(Module1.rcb, Path.Combine(Path.GetTempPath(), "none.txt"));
+            Module1.channelListClear(Module1.channelList);
+            Module1.scriptsLoad(Module1.rcb, Path.Combine(Path.GetTempPath(), "none.txt"));
             Settings_st* s = Module1.settings;
             s->lastSize = -1;
             s->stbCount = 0;
@@ -45,8 +45,8 @@ namespace AZrctrl.Tests
                 Address = FreeAddress();
                 Box = new STBStub.Box(Address, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sample.chl"));
                 Box.Start();
-                Module1.abk(s, "Stand-in", Address);
-                Module1.abm(s, Module1.String2WCHAR("Stand-in"));
+                Module1.stbAdd(s, "Stand-in", Address);
+                Module1.stbSelect(s, Module1.String2WCHAR("Stand-in"));
             }
             dialogTimer.Interval = 100;
             dialogTimer.Tick += answerDialogs;
