@@ -179,26 +179,26 @@ namespace AZrctrl
         /// </summary>
         private unsafe void menuAZBox_Rebuild()
         {
-            String String2;
-            String String1 = null;
+            String boxName;
+            String selectedName = null;
             ToolStripMenuItem menuItem = null;
 
             menuAZBox.DropDownItems.Clear();
             menuAZBox.DropDownItems.Add("Add New STB...");
             menuAZBox.DropDownItems.Add("-");
-            // String1 is the name of the currently selected box and is used to check its entry. A
-            // null here means no box is selected.
-            String1 = Module1.WCHAR2String(Module1.stbSelectedField(Module1.settings, 0));
+            // selectedName is the name of the currently selected box and is used to check its
+            // entry. A null here means no box is selected.
+            selectedName = Module1.WCHAR2String(Module1.stbSelectedField(Module1.settings, 0));
             // Passing true restarts the Module1.stbEnumName enumeration. Each false call then yields
             // the next name until it returns null.
             Module1.stbEnumName(Module1.settings, true);
             while (true) {
-                String2 = Module1.WCHAR2String(Module1.stbEnumName(Module1.settings, false));
-                if (String2 == null)
+                boxName = Module1.WCHAR2String(Module1.stbEnumName(Module1.settings, false));
+                if (boxName == null)
                     break;
                 menuItem = new ToolStripMenuItem();
-                menuItem.Text = String2;
-                if (String2 == String1) {
+                menuItem.Text = boxName;
+                if (boxName == selectedName) {
                     menuItem.Checked = true;
                 }
                 menuAZBox.DropDownItems.Add(menuItem);
@@ -210,8 +210,8 @@ namespace AZrctrl
             }
             menuAZBox.DropDownItems.Add("Exit");
 
-            if (String1 != null) {
-                statusConnection.Text = String1 + " @ " + Module1.WCHAR2String(Module1.stbSelectedField(Module1.settings, 1));
+            if (selectedName != null) {
+                statusConnection.Text = selectedName + " @ " + Module1.WCHAR2String(Module1.stbSelectedField(Module1.settings, 1));
                 statusProgress.Visible = true;
             } else {
                 statusConnection.Text = "";
@@ -234,8 +234,8 @@ namespace AZrctrl
             ToolStripMenuItem menuItemParent = null;
             ToolStripMenuItem menuItem;
             ToolStripMenuItem menuItemMore = null;
-            String String2;
-            String String1 = null;
+            String itemName;
+            String keyText = null;
             uint Count = 15; // Remote shortcut keys that appear as button on menu before 'More'
             uint MoreCount, Number;
 
@@ -249,8 +249,8 @@ namespace AZrctrl
             Number = Module1.rcButtonCount(Module1.rcb);
             Module1.rcButtonEnumName(Module1.rcb, true);
             while (true) {
-                String2 = Module1.WCHAR2String(Module1.rcButtonEnumName(Module1.rcb, false));
-                if (String2 == null)
+                itemName = Module1.WCHAR2String(Module1.rcButtonEnumName(Module1.rcb, false));
+                if (itemName == null)
                     break;
 
                 // Add More 
@@ -262,14 +262,13 @@ namespace AZrctrl
                     MoreCount = Count;
                 }
 
-                RCB* tempRCB = Module1.rcb;
                 // The displayed shortcut key is looked up from the button number
                 // Module1.rcButtonByName finds for the name.
-                String1 = Module1.WCHAR2String(Module1.rcButtonKeyText(tempRCB, Module1.rcButtonByName(tempRCB, Module1.String2WCHAR(String2))));
+                keyText = Module1.WCHAR2String(Module1.rcButtonKeyText(Module1.rcb, Module1.rcButtonByName(Module1.rcb, Module1.String2WCHAR(itemName))));
 
                 menuItem = new ToolStripMenuItem();
-                menuItem.Text = String2;
-                menuItem.ShortcutKeyDisplayString = String1;
+                menuItem.Text = itemName;
+                menuItem.ShortcutKeyDisplayString = keyText;
 
                 menuItemParent.DropDownItems.Add(menuItem);
 
@@ -290,10 +289,10 @@ namespace AZrctrl
             // Same restart-then-iterate pattern as the shortcut list, here over script names.
             Module1.scriptEnumName(Module1.rcb, true);
             while (true) {
-                String2 = Module1.WCHAR2String(Module1.scriptEnumName(Module1.rcb, false));
-                if (String2 == null)
+                itemName = Module1.WCHAR2String(Module1.scriptEnumName(Module1.rcb, false));
+                if (itemName == null)
                     break;
-                menuRemote.DropDownItems.Add(String2);
+                menuRemote.DropDownItems.Add(itemName);
             }
             // Four items means only Keyboard Shortcuts, Reboot and the two separators exist, so no
             // script was found.
@@ -499,10 +498,7 @@ namespace AZrctrl
         /// </summary>
         private void tabBar_MouseLeave(object sender, EventArgs e)
         {
-            MouseEventArgs me = null;
-
-            me = new MouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, 0, 0, 0);
-            tabBar_MouseMove(sender, me);
+            tabBar_MouseMove(sender, new MouseEventArgs(System.Windows.Forms.MouseButtons.None, 0, 0, 0, 0));
         }
 
         private void tabBar_MouseClick(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -725,13 +721,13 @@ namespace AZrctrl
             if (keyChar > 0) {
                 return Module1.vkSetHasChar(Module1.rcb, vkType.SelectedIndex, keyChar);
             }
-            String String1 = "";
+            String validText = "";
             for (int i = 0; i < vkText.Text.Length; i++) {
                 if (Module1.vkSetHasChar(Module1.rcb, vkType.SelectedIndex, (sbyte)vkText.Text[i])) {
-                    String1 += vkText.Text[i];
+                    validText += vkText.Text[i];
                 }
             }
-            vkText.Text = String1;
+            vkText.Text = validText;
             return true;
         }
 
@@ -901,22 +897,22 @@ namespace AZrctrl
 
         private void channelGrid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
-            String String1 = null;
+            String valueText = null;
 
             // Columns are addressed by position, so the order in channelGrid_AddRow and in the
             // designer must stay the same. Type "2" is the kind counted as radio.
             if (e.ColumnIndex == 4) {
                 // Type
-                String1 = e.Value.ToString();
-                e.Value = (String1 == "2") ? Module1.resourceGetImage(7, 0) : Module1.resourceGetImage(8, 0);
+                valueText = e.Value.ToString();
+                e.Value = (valueText == "2") ? Module1.resourceGetImage(7, 0) : Module1.resourceGetImage(8, 0);
             } else if (e.ColumnIndex == 6) {
                 // Paid
-                String1 = e.Value.ToString();
-                e.Value = (String1 == "True") ? Module1.resourceGetImage(5, 0) : Module1.resourceGetImage(6, 0);
+                valueText = e.Value.ToString();
+                e.Value = (valueText == "True") ? Module1.resourceGetImage(5, 0) : Module1.resourceGetImage(6, 0);
             } else if (e.ColumnIndex == 7) {
                 // Tuner
-                String1 = e.Value.ToString();
-                e.Value = (String1 == "0") ? Module1.resourceGetImage(9, 0) : Module1.resourceGetImage(10, 0);
+                valueText = e.Value.ToString();
+                e.Value = (valueText == "0") ? Module1.resourceGetImage(9, 0) : Module1.resourceGetImage(10, 0);
             }
         }
 
@@ -992,7 +988,7 @@ namespace AZrctrl
                     e.Node.Name = "" + newIndex;
                 } else {
                     e.Node.Remove();
-                    MessageBox.Show("Maximum of " + 50 + " favorite folders are allowed.\r\n", "Add Favorite Folder", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show("Maximum of " + chList_st.FAV_MAX + " favorite folders are allowed.\r\n", "Add Favorite Folder", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             } else {
                 if (e.Label != null) {
@@ -1018,8 +1014,8 @@ namespace AZrctrl
         {
             int startIndex;
             int index;
-            String String1 = null;
-            String String2 = null;
+            String searchKey = null;
+            String channelName = null;
             bool Found = false;
 
             if (channelGrid.Rows.Count == 0) {
@@ -1036,13 +1032,12 @@ namespace AZrctrl
             }
             index = startIndex;
 
-            String1 = clSearchBox.Text.ToLower();
+            searchKey = clSearchBox.Text.ToLower();
             do {
-                String2 = channelGrid[5, index].Value.ToString();
-                String2.ToLower();
+                channelName = channelGrid[5, index].Value.ToString();
                 // The comparison ignores case through the comparison mode. An empty search text
                 // matches the first row checked.
-                if (String2.IndexOf(String1, 0, StringComparison.InvariantCultureIgnoreCase) >= 0) {
+                if (channelName.IndexOf(searchKey, 0, StringComparison.InvariantCultureIgnoreCase) >= 0) {
                     channelGrid.ClearSelection();
                     channelGrid.Rows[index].Selected = true;
                     channelGrid.FirstDisplayedScrollingRowIndex = index;
@@ -1148,7 +1143,7 @@ namespace AZrctrl
         public unsafe void populateChannelGrid()
         {
             int Count;
-            String String1;
+            String name;
 
             // Clear all channel grid
             channelGrid.Rows.Clear();
@@ -1167,24 +1162,24 @@ namespace AZrctrl
                 cgCountry.Items.Add("");
                 Count = (int)Module1.countryCount(Module1.channelList);
                 for (int i = 0; i < Count; i++) {
-                    String1 = new String(Module1.countryNameAt(Module1.channelList, i));
-                    cgCountry.Items.Add(String1);
+                    name = new String(Module1.countryNameAt(Module1.channelList, i));
+                    cgCountry.Items.Add(name);
                 }
 
                 // Combo Box GenreId
                 cgGenre.Items.Add("");
                 Count = (int)Module1.genreCount(Module1.channelList);
                 for (int i = 0; i < Count; i++) {
-                    String1 = new String(Module1.genreNameAt(Module1.channelList, i));
-                    cgGenre.Items.Add(String1);
+                    name = new String(Module1.genreNameAt(Module1.channelList, i));
+                    cgGenre.Items.Add(name);
                 }
 
                 // Combo Box ProviderId
                 cgProvider.Items.Add("");
                 Count = (int)Module1.providerCount(Module1.channelList);
                 for (int i = 0; i < Count; i++) {
-                    String1 = new String(Module1.providerNameAt(Module1.channelList, i));
-                    cgProvider.Items.Add(String1);
+                    name = new String(Module1.providerNameAt(Module1.channelList, i));
+                    cgProvider.Items.Add(name);
                 }
 
                 clPut.Enabled = true;
@@ -1263,7 +1258,7 @@ namespace AZrctrl
         /// Static so it can be passed as a function pointer. The array order must match grid
         /// columns 0 to 14.
         /// </summary>
-        public static unsafe void channelGrid_AddRow(DataGridView chGrid, chRow_st* chRow_st)
+        public static unsafe void channelGrid_AddRow(DataGridView chGrid, chRow_st* chRow)
         {
             String displayText;
             String networkName;
@@ -1271,31 +1266,31 @@ namespace AZrctrl
             String countryName;
             String genreName;
 
-            networkName = new String(chRow_st->network);
-            displayText = new String(chRow_st->name);
-            genreName = new String(Module1.genreNameById(Module1.channelList, chRow_st->genreId));
-            providerName = new String(Module1.providerNameById(Module1.channelList, chRow_st->provId));
-            countryName = new String(Module1.countryNameById(Module1.channelList, chRow_st->cntryId));
+            networkName = new String(chRow->network);
+            displayText = new String(chRow->name);
+            genreName = new String(Module1.genreNameById(Module1.channelList, chRow->genreId));
+            providerName = new String(Module1.providerNameById(Module1.channelList, chRow->provId));
+            countryName = new String(Module1.countryNameById(Module1.channelList, chRow->cntryId));
 
             object[] s = {
-                (byte)chRow_st->netIndex,
-                (uint)chRow_st->netId,
-                (uint)chRow_st->tpId,
-                (uint)chRow_st->srvId,
-                (uint)chRow_st->type,
+                chRow->netIndex,
+                (uint)chRow->netId,
+                (uint)chRow->tpId,
+                (uint)chRow->srvId,
+                (uint)chRow->type,
                 displayText,
-                (chRow_st->paid != 0),
-                (sbyte)chRow_st->tunerId,
+                (chRow->paid != 0),
+                chRow->tunerId,
                 networkName,
-                (chRow_st->hd != 0),
-                (chRow_st->skip != 0),
-                (chRow_st->locked != 0),
+                (chRow->hd != 0),
+                (chRow->skip != 0),
+                (chRow->locked != 0),
                 genreName,
                 providerName,
                 countryName };
             chGrid.Rows.Add(s);
             // Type 2 counts as radio and every other type counts as TV.
-            if (chRow_st->type == 2) {
+            if (chRow->type == 2) {
                 chRadioCount++;
             } else {
                 chTVCount++;
@@ -1371,7 +1366,7 @@ namespace AZrctrl
         // ChannelGrid ContextMenu
         private unsafe void channelMenu_GridClick(object sender, ToolStripItemClickedEventArgs e)
         {
-            byte Step;
+            byte NetIndex;
             uint Type;
             uint NetId, TpId, SrvId;
 
@@ -1391,12 +1386,12 @@ namespace AZrctrl
                 if (MessageBox.Show("Are you sure to delete '" + channelGrid[5, channelGrid.SelectedRows[0].Index].Value.ToString() + "' channel?", "Delete Channel", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
                     // Columns 0 to 3 together identify the channel. They are narrowed to byte and
                     // ushort as Module1.channelDelete expects.
-                    Step = (byte)Int32.Parse(channelGrid[0, channelGrid.SelectedRows[0].Index].Value.ToString());
+                    NetIndex = (byte)Int32.Parse(channelGrid[0, channelGrid.SelectedRows[0].Index].Value.ToString());
                     NetId = (uint)Int32.Parse(channelGrid[1, channelGrid.SelectedRows[0].Index].Value.ToString());
                     TpId = (uint)Int32.Parse(channelGrid[2, channelGrid.SelectedRows[0].Index].Value.ToString());
                     SrvId = (uint)Int32.Parse(channelGrid[3, channelGrid.SelectedRows[0].Index].Value.ToString());
                     Type = (uint)Int32.Parse(channelGrid[4, channelGrid.SelectedRows[0].Index].Value.ToString());
-                    Module1.channelDelete(Module1.channelList, Step, (ushort)NetId, (ushort)TpId, (ushort)SrvId);
+                    Module1.channelDelete(Module1.channelList, NetIndex, (ushort)NetId, (ushort)TpId, (ushort)SrvId);
                     // The row is removed directly instead of refilling the grid, so the counters
                     // are adjusted by hand.
                     channelGrid.Rows.Remove(channelGrid.SelectedRows[0]);
@@ -1418,41 +1413,41 @@ namespace AZrctrl
         // ChannelGrid ContextMenu Add to favourite
         private unsafe void channelMenu_AddFavClick(object sender, ToolStripItemClickedEventArgs e)
         {
-            byte Step;
-            uint ChannelNum;
+            byte NetIndex;
+            uint FolderIndex;
             uint NetId, TpId, SrvId;
 
             channelMenu.Close();
 
-            Step = (byte)Int32.Parse(channelGrid[0, channelGrid.SelectedRows[0].Index].Value.ToString());
+            NetIndex = (byte)Int32.Parse(channelGrid[0, channelGrid.SelectedRows[0].Index].Value.ToString());
             NetId = (uint)Int32.Parse(channelGrid[1, channelGrid.SelectedRows[0].Index].Value.ToString());
             TpId = (uint)Int32.Parse(channelGrid[2, channelGrid.SelectedRows[0].Index].Value.ToString());
             SrvId = (uint)Int32.Parse(channelGrid[3, channelGrid.SelectedRows[0].Index].Value.ToString());
-            ChannelNum = (uint)Int32.Parse(e.ClickedItem.Name);
+            FolderIndex = (uint)Int32.Parse(e.ClickedItem.Name);
             // A false result means the folder already holds the maximum of 200 channels.
-            if (Module1.favAddChannel(Module1.channelList, Step, (ushort)NetId, (ushort)TpId, (ushort)SrvId, (short)ChannelNum)) {
+            if (Module1.favAddChannel(Module1.channelList, NetIndex, (ushort)NetId, (ushort)TpId, (ushort)SrvId, (short)FolderIndex)) {
                 populateChannelFavorites();
             } else {
-                MessageBox.Show("Maximum of " + 200 + " channels per favorite folder.\r\n", "Add to Favorite Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("Maximum of " + chList_st.FAV_CHANNELS + " channels per favorite folder.\r\n", "Add to Favorite Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
         // ChannelFav ContextMenu 
         private unsafe void channelMenu_FavoritesClick(object sender, ToolStripItemClickedEventArgs e)
         {
-            TreeNode ftnew = null;
+            TreeNode newFolder = null;
             channelMenu.Close();
 
             if (e.ClickedItem.Text == "Add New Folder") {
                 // suspend channelFav to update now
                 channelFav.BeginUpdate();
-                ftnew = new TreeNode();
-                ftnew.Text = "New Folder";
-                ftnew.Name = "new";
-                ftnew.ImageIndex = 0;
-                ftnew.SelectedImageIndex = 0;
-                channelFav.Nodes.Add(ftnew);
-                channelFav.SelectedNode = ftnew;
+                newFolder = new TreeNode();
+                newFolder.Text = "New Folder";
+                newFolder.Name = "new";
+                newFolder.ImageIndex = 0;
+                newFolder.SelectedImageIndex = 0;
+                channelFav.Nodes.Add(newFolder);
+                channelFav.SelectedNode = newFolder;
                 channelFav.EndUpdate();
 
                 channelFav.SelectedNode.BeginEdit();
@@ -1563,7 +1558,7 @@ namespace AZrctrl
         private unsafe void thread_ScriptRun(object scriptIndex)
         {
             int i;
-            int ScriptCount;
+            int ButtonCount;
             double step;
             object[] parms = null;
 
@@ -1572,10 +1567,10 @@ namespace AZrctrl
             this.Invoke(new statusTask_TextCallback(statusTask_Text), parms);
 
             uint* ScriptAddress = Module1.scriptButtons(Module1.rcb, (int)scriptIndex);
-            ScriptCount = (int)Module1.scriptLength(Module1.rcb, (int)scriptIndex);
+            ButtonCount = (int)Module1.scriptLength(Module1.rcb, (int)scriptIndex);
             // Progress is split evenly. Four steps give 25, 50, 75 and 100.
-            step = 100.0 / ScriptCount;
-            for (i = 0; i < ScriptCount; i++) {
+            step = 100.0 / ButtonCount;
+            for (i = 0; i < ButtonCount; i++) {
                 parms = new object[] { (int)(step * (i + 1)) };
                 this.Invoke(new statusProgress_ValueCallback(statusProgress_Value), parms);
                 // There is a 300 ms pause between presses but none before the first.

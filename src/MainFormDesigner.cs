@@ -26,9 +26,8 @@ namespace AZrctrl {
 		/// Disposes the container that owns imgList and channelMenu.
 		/// </summary>
 		private void system_Dispose() {
-			IContainer tempContainer = this.components;
-			if (tempContainer != null) {
-				tempContainer.Dispose();
+			if (this.components != null) {
+				this.components.Dispose();
 			}
 		}
 
